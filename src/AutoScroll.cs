@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Scrolls by scrollSpeed each frame. scrollView must be assigned.
+/// </summary>
+public class AutoScroll : MonoBehaviour
+{
+    [Tooltip("Unit per seconds")]
+    public float scrollSpeed = 0.05f;
+    public UIScrollView scrollView;
+
+    // Update is called once per frame
+    void Update()
+    {
+        scrollView.Scroll(scrollSpeed);
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// 菜单工具
+/// </summary>
+public class MenuTool
+{
+	public MenuTool ()
+	{
+	}
+}

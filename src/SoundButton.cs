@@ -1,0 +1,20 @@
+using UnityEngine;
+using ProjectConstants;
+
+/// <summary>
+/// Start and Update have empty bodies, so attaching this does nothing.
+/// </summary>
+public class SoundButton : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

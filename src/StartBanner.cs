@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update have empty bodies, so attaching this does nothing.
+/// </summary>
+public class StartBanner : MonoBehaviour
+{
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
