@@ -1,3 +1,4 @@
+using Caltevia;
 using FairyGUI;
 using UnityEngine;
 

@@ -63,6 +63,13 @@ public class GameManager : MonoBehaviour {
 
     public static int CDTYPE = 0;
 
+    public enum CDENUM
+    {
+        DIAMIOND = 10,
+        SUPERBULLT = 11,
+        COOLDOWN = 12
+    }
+
 
 
     public int CurrentObstaclestoDestroy;

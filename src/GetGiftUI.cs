@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using DW;
-using DW.UIFramework;
 using FairyGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -35,7 +35,7 @@ public class IconPushManager : BaseSprite
         }
     }
 
-    public void BindUI(GComponent bottomUI,GComponent icon1,GComponent icon2){
+    public void BindUI(GComponent bottomUI,GComponent icon1 = null,GComponent icon2 = null){
         Debug.Log(Application.platform);
         
         if(Application.platform == RuntimePlatform.Android){

@@ -1,4 +1,3 @@
-using DW.UIFramework;
 using FairyGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

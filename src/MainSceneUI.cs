@@ -1,4 +1,3 @@
-using DG.Tweening;
 using FairyGUI;
 using System.Collections;
 using System.Collections.Generic;

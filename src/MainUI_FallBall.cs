@@ -1,16 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DW.UIFramework;
 using FairyGUI;
 using SimpleJson;
- using Spine.Unity;
- using Spine.Unity.AttachmentTools;
  using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
  using LitJson;
- using SocialNetworks;
 
 
 /// <summary>
@@ -57,6 +53,8 @@ public class MainUI_FallBall : MonoBehaviour
     void Start()
     {
        
+        // 返回键由本模块的退出界面处理，ExitScript不再响应
+        ADInstance.Instance.IsExit = true;
         GRoot.inst.SetContentScaleFactor(640, 1136);
         UIPackage.AddPackage("UI/MainView");
 
@@ -168,6 +166,7 @@ public class MainUI_FallBall : MonoBehaviour
     /// </summary>
     private void onBackMenu()
     {
+        ADInstance.Instance.IsExit = false;
         levelsUI.dispose();
         failUI.dispose();
         winUI.dispose();
@@ -280,7 +279,11 @@ public class MainUI_FallBall : MonoBehaviour
     }
     public void exitGame()
     {
-
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            exitGameUI.show();
+            StartCoroutine(oAd());
+        }
     }
 
     public IEnumerator oAd()

@@ -1,4 +1,3 @@
-using PigeonCoopToolkit.Effects.Trails;
 using UnityEngine;
 
 public class PlayGame : MonoBehaviour

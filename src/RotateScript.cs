@@ -96,3 +96,12 @@ public class RotateScript : MonoBehaviour
         Invoke("Stop1", Random.Range(3f, 3.5f));
     }
 }
+
+public enum RoataionType
+{
+	JustRotation,
+	RotateAndStop,
+	InverseAndStop,
+	SineRoation,
+	randdomSpeed
+}

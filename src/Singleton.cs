@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Instance is created with new and never through Awake, because this class is not a MonoBehaviour

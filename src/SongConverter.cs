@@ -1,4 +1,3 @@
-using ProjectConstants;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProjectConstants;
 
 /// <summary>
 /// Start and Update have empty bodies, so attaching this does nothing.

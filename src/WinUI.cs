@@ -251,9 +251,8 @@ public class WinUI : MonoBehaviour
         hide();
        
 
-        // Loads Level(WinTime + 1), so WinTime must already be updated and that scene must exist
-        // in the build.
-        SceneManager.LoadScene("Game/FallBall/Game/Scenes/Level" + (PlayerPrefs.GetInt("WinTime") + 1));
+        // Treasure has already raised WinTime to the next level, so Level(WinTime) is the next one.
+        SceneManager.LoadScene("Game/FallBall/Game/Scenes/Level" + PlayerPrefs.GetInt("WinTime"));
 
     }
 

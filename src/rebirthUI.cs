@@ -1,5 +1,4 @@
 using DW;
-using DW.UIFramework;
 using FairyGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

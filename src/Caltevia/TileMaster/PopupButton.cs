@@ -46,7 +46,7 @@ namespace Caltevia.TileMaster
                 IsAds = true;
                 ADManager.Instance.IsAdReady("home_mfzs");
                 EventManager.GetInstance.AddEventListener("home_mfzs_ready_success", Check_success);
-                EventManager.GetInstance.AddEventListener("home_mfzs__ready_fail", Check_fail);
+                EventManager.GetInstance.AddEventListener("home_mfzs_ready_fail", Check_fail);
                 Debug.Log("当前主页钻石按钮"+ "当前主页钻石按钮" + "当前主页钻石按钮" + "当前主页钻石按钮" + "当前主页钻石按钮");
             }
 
@@ -56,7 +56,7 @@ namespace Caltevia.TileMaster
             // Clearing the flag lets the next enable ask again and re-register.
             IsAds = false;
             EventManager.GetInstance.RemoveEventListener("home_mfzs_ready_success", Check_success);
-            EventManager.GetInstance.RemoveEventListener("home_mfzs__ready_fail", Check_fail);
+            EventManager.GetInstance.RemoveEventListener("home_mfzs_ready_fail", Check_fail);
         }
         void Check_success(object obj)
         {

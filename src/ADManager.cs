@@ -3,10 +3,10 @@ using DW;
 ///<summary>
 ///所有的安卓ysdk方法
 ///</summary>
-public class SDKManager : MonoBehaviour
+public class ADManager : MonoBehaviour
 {
     /// <summary>
-    /// Guards against a second SDKManager surviving a scene reload; only the first instance is kept
+    /// Guards against a second ADManager surviving a scene reload; only the first instance is kept
     /// and marked DontDestroyOnLoad.
     /// </summary>
     private static bool isExist = false;
@@ -34,18 +34,18 @@ public class SDKManager : MonoBehaviour
         _instance = null;
     }
 
-    private static SDKManager _instance = null;
+    private static ADManager _instance = null;
     /// <summary>
     /// Falls back to constructing the component with new when no instance has been registered
     /// through Awake.
     /// </summary>
-    public static SDKManager Instance
+    public static ADManager Instance
     {
         get
         {
             if (_instance == null)
             {
-                _instance = new SDKManager();
+                _instance = new ADManager();
             }
             return _instance;
         }
@@ -69,68 +69,7 @@ public class SDKManager : MonoBehaviour
 
         Debug.Log("AAAAAAAAAAAAAAAAAAAAAAAAAAAAAAA");
         Debug.Log(param);
-        // The raw "cache#adName" string is dispatched as the event name, so listeners must
-        // register on that exact string.
-        EventManager.GetInstance.DispatchEvent(param);
-
-        // On a failed level with an ad ready, the rebirth countdown starts at 10 and CanRebirth is
-        // cleared so the offer is not shown again this run; otherwise the fail screen opens
-        // directly.
-        if (adName == "level_fail_mfzs")
-        {
-            if (adCache == 1)
-            {
-                rebirthUI._Instance.countDown = 10;
-                rebirthUI._Instance.show();
-                rebirthUI._Instance.play();
-                rebirthUI.runFlag = true;
-                GameManager.CanRebirth = false;
-            }
-            else
-            {
-                FailUI_FallBall._Instance.show();
-            }
-        }
-        // isCdReadey records whether a "dj_mfzs" video can be shown; types 0 and 1 also show the
-        // extra-reward marker, type 2 only records the flag.
-        if (adName == "dj_mfzs")
-        {
-            if (GameManager.CDTYPE == 0)
-            {
-                if (adCache == 1)
-                {
-                    GameManager.isCdReadey = true;
-                    GameUI._Instance.showjiaImg();
-                }
-                else
-                {
-                    GameManager.isCdReadey = false;
-                }
-            }
-            if (GameManager.CDTYPE == 1)
-            {
-                if (adCache == 1)
-                {
-                    GameManager.isCdReadey = true;
-                    GameUI._Instance.showjiaImg();
-                }
-                else
-                {
-                    GameManager.isCdReadey = false;
-                }
-            }
-            if (GameManager.CDTYPE == 2)
-            {
-                if (adCache == 1)
-                {
-                    GameManager.isCdReadey = true;
-                }
-                else
-                {
-                    GameManager.isCdReadey = false;
-                }
-            }
-        }
+        EventManager.GetInstance.DispatchEvent(adName + (adCache == 1 ? "_ready_success" : "_ready_fail"));
     }
     //视频广告关闭的回调
     public void VideoCallBack(string param)
@@ -139,106 +78,7 @@ public class SDKManager : MonoBehaviour
         int adCache = int.Parse(paramArray[0]);
         string adName = paramArray[1];
         Debug.Log("SDKManager:id=" + adCache + "  name=" + adName);
-        EventManager.GetInstance.DispatchEvent(param);
-        // Gameplay resumes in both cases; only an unwatched video also opens the fail screen.
-        // Background music restarts because the caller stopped it before opening the ad.
-        if (adName == "level_fail_mfzs")
-        {
-            if (adCache == 1)
-            {
-                GameManager._gameManager.GameStarted = true;
-            }
-            else
-            {
-                GameManager._gameManager.GameStarted = true; ;
-                FailUI_FallBall._Instance.show();
-            }
-            SoundManager._soundManager.play("BG");
-            GameManager.isEnterStop = false;
-            Debug.Log("GameManager.isEnterStop" + GameManager.isEnterStop);
-        }
-
-        // CDTYPE is set by whichever button opened the ad and selects the reward: 0/1 cooldown
-        // refills, 10 multiplies the win diamonds, 11-14 open a gift from the win or fail screen,
-        // 20 comes from a free card. BG is replayed for these types even when the video was not
-        // finished.
-        if (adName == "dj_mfzs")
-        {
-            if (GameManager.CDTYPE == 0)
-            {
-                if (adCache == 1)
-                {
-                    Debug.Log("kkkkkkdj111111111111");
-                    GameUI._Instance.cdFull();
-                }
-                SoundManager._soundManager.play("BG");
-            }
-            if (GameManager.CDTYPE == 1)
-            {
-                if (adCache == 1)
-                {
-                    GameUI._Instance.coolDownCdfull();
-                }
-                SoundManager._soundManager.play("BG");
-            }
-            if (GameManager.CDTYPE == 10)
-            {
-                if (adCache == 1)
-                {
-                    GameUI._Instance.watchVDDiamondNum(WinUI._Instance.Tex_diamondNum, WinUI._Instance.btn_watchVideo);
-                    // Shown value is winTotaldiamondNum times the multiplier at rewardNumIndex,
-                    // e.g. 20 * 3 = 60.
-                    WinUI._Instance.Tex_diamondNum.text = (GameManager.winTotaldiamondNum * GameManager.rewardNums[GameManager.rewardNumIndex]).ToString();
-                    WinUI._Instance.hideBtn_watchVideo();
-                }
-                SoundManager._soundManager.play("BG");
-            }
-            if (GameManager.CDTYPE == 11)
-            {
-                if (adCache == 1)
-                {
-                    GetGiftUI._Instance.show(0);
-                    WinUI._Instance.hideBtn_watchVideo();
-                }
-                SoundManager._soundManager.play("BG");
-            }
-            if (GameManager.CDTYPE == 12)
-            {
-                if (adCache == 1)
-                {
-                    GetGiftUI._Instance.show(1);
-                    WinUI._Instance.hideBtn_watchVideo();
-                }
-                SoundManager._soundManager.play("BG");
-            }
-            if (GameManager.CDTYPE == 13)
-            {
-                if (adCache == 1)
-                {
-                    GetGiftUI._Instance.show(0);
-                    FailUI_FallBall._Instance.hideBtn_watchVideo();
-                }
-                SoundManager._soundManager.play("BG");
-            }
-            if (GameManager.CDTYPE == 14)
-            {
-                if (adCache == 1)
-                {
-                    GetGiftUI._Instance.show(1);
-                    FailUI_FallBall._Instance.hideBtn_watchVideo();
-                }
-                SoundManager._soundManager.play("BG");
-            }
-            if (GameManager.CDTYPE == 20)
-            {
-                if (adCache == 1)
-                {
-                    FreeCardUI._Instance.hide();
-                    GetGiftUI._Instance.show(10);
-                }
-                SoundManager._soundManager.play("BG");
-            }
-        }
+        EventManager.GetInstance.DispatchEvent(adName + (adCache == 1 ? "_video_success" : "_video_fail"));
     }
     //---------------------------------------------------插屏广告-------------------------------------------------------------------------------
 

@@ -1,0 +1,13 @@
+namespace Caltevia
+{
+    public class ProjectConstants
+    {
+        public enum Scenes
+        {
+            MainGame,
+            SettingUI,
+            LivesPopup,
+            IAP
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// RollBall's ad events. Its game code is not in this project, so there is no listener to register.
+/// </summary>
+public class AdEvent_RollBall
+{
+	public static void initEvent()
+	{
+	}
+}
