@@ -30,6 +30,10 @@ namespace UnityEngine
         // Exceptions that scripts threw in messages, coroutines and invokes; Unity logs them and plays on.
         public static readonly List<Exception> Exceptions = new List<Exception>();
 
+        // Where requests for a server that the code names go instead ("https://host/" -> "http://127.0.0.1:port/"):
+        // the setting that points it at this machine.
+        public static readonly Dictionary<string, string> WebHosts = new Dictionary<string, string>();
+
         private static string DefaultResources { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
         // null: in memory only; set: loaded now, saved on Save and on each Set.
@@ -51,6 +55,7 @@ namespace UnityEngine
             ResourcesFolder = DefaultResources;
             GUILabels.Clear();
             Exceptions.Clear();
+            WebHosts.Clear();
             Screen.size = new Vector2(640, 1136);
             EventSystem.current = null;
             if (Resetting != null) Resetting();

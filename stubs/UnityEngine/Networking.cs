@@ -26,6 +26,8 @@ namespace UnityEngine.Networking
 
         private UnityWebRequest(string url, string method, HttpContent content)
         {
+            foreach (KeyValuePair<string, string> host in EngineHost.WebHosts)
+                if (url.StartsWith(host.Key)) url = host.Value + url.Substring(host.Key.Length);
             this.url = url;
             this.method = method;
             this.content = content;
