@@ -217,6 +217,7 @@ public class OtherTests : Harness
         var endless = XmlReader.ReadEndlessData("Data/Endless");
         Assert.Equal(new[] { 1, 2 }, endless.Select(e => e.id));
         Assert.Equal(Enumerable.Range(1, 10).Select(i => i * 10 + 2), endless[1].weights);
+        Directory.Delete(EngineHost.ResourcesFolder, true);
     }
 
     static void Table(string name, Func<int, string> row) =>
