@@ -55,6 +55,7 @@ public class FreeCardUI : MonoBehaviour
     {
         hide();
         WinUI._Instance.show();
+        GameManager.freeCardUIran = 10;
     }
 
     public void playTran()

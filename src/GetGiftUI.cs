@@ -119,9 +119,7 @@ public class GetGiftUI : MonoBehaviour
             controller.selectedIndex = 1;
             (mainCom.GetChild("img2") as GLoader).url =
                 UIPackage.GetItemURL("MainView", "tb_dzs");
-            // The label shows (winTotaldiamondNum - 2) * 2, but the stored total adds
-            // winTotaldiamondNum * diamondWatchVDNum, so the two can differ.
-            mainCom.GetChild("tex_diamondNum").asTextField.text = ((GameManager.winTotaldiamondNum-2) * 2).ToString();
+            mainCom.GetChild("tex_diamondNum").asTextField.text = (GameManager.winTotaldiamondNum * GameManager.diamondWatchVDNum).ToString();
             PlayerPrefs.SetInt("diamondNum",
                 PlayerPrefs.GetInt("diamondNum") + GameManager.winTotaldiamondNum * GameManager.diamondWatchVDNum);
             GameUI._Instance.showDiamondNum();

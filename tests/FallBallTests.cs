@@ -425,6 +425,7 @@ public class FallBallTests : Harness
         Assert.True(Shown("WinUI"));
 
         WinUI._Instance.hide();
+        GameManager.freeCardUIran = 2;
         FreeCardUI._Instance.show();
         Seconds(1);
         Click("n6");
@@ -437,6 +438,27 @@ public class FallBallTests : Harness
         Assert.True(Shown("WinUI"));
         Assert.Equal(10, GameManager.freeCardUIran);
         Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void Gift_DiamondLabelShowsWhatIsAdded()
+    {
+        Play();
+        GetGiftUI._Instance.show(2);
+        Assert.Equal(Pref("diamondNum").ToString(), UI("GetGiftUI/tex_diamondNum").text);
+    }
+
+    [Fact]
+    public void FreeCard_GivingUpEndsTheFreeCardPathSoALaterGiftClosesWithoutTheWinScreen()
+    {
+        Play();
+        GameManager.freeCardUIran = 2;
+        FreeCardUI._Instance.show();
+        Click("btn_giveUp");
+        WinUI._Instance.hide();
+        GetGiftUI._Instance.show(0);
+        Click("GetGiftBG");
+        Assert.False(Shown("WinUI"));
     }
 
     [Fact]
