@@ -70,7 +70,7 @@ public static class Program
         for (int i = 0; i < com.numChildren; i++)
         {
             GObject child = com.GetChildAt(i);
-            if (!child.visible) continue;
+            if (!child.onStage) continue;
             if (child.name == name) return child;
             GObject found = child is GComponent ? First((GComponent)child, name) : null;
             if (found != null) return found;
@@ -93,7 +93,7 @@ public static class Program
         for (int i = 0; i < com.numChildren; i++)
         {
             GObject o = com.GetChildAt(i);
-            if (!o.visible) continue;
+            if (!o.onStage) continue;
             text.Append(' ', depth * 2).Append(o.name).Append(' ').Append(Kind(o));
             if (o is GLoader) text.Append(" url=").Append(((GLoader)o).url);
             else if (o is GProgressBar) text.Append(" value=").Append(((GProgressBar)o).value);
@@ -111,6 +111,7 @@ public static class Program
         if (o is GList) return "list";
         if (o is GProgressBar) return "progress";
         if (o is GComponent) return "component";
+        if (o is GGroup) return "group";
         if (o is GTextField) return "text";
         if (o is GLoader) return "loader";
         return o is GImage ? "image" : "object";

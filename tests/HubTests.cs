@@ -148,13 +148,14 @@ public class HubTests : Harness
     public void Job04_PayOrdersAndSuccessHidesThePayButton()
     {
         StartHub();
+        Assert.Null(Program.Find("n30") ?? Program.Find("n33"));
         Click("n21");
         UI("n22");
         UI("n34");
         Click("n30");
         Assert.Equal(1, Count("orderPay(1)"));
         Click("n33");
-        Assert.Null(Program.Find("n22"));
+        Assert.Null(Program.Find("n22") ?? Program.Find("n30") ?? Program.Find("n33"));
         Click("n21");
         AndroidHost.UnitySendMessage("PayManager", "PayCheckCallBack", "1Pay_success");
         Assert.Null(Program.Find("n21") ?? Program.Find("n22") ?? Program.Find("n34"));

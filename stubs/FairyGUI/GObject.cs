@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI: GObject and its kinds (GComponent, GButton, GImage, GTextField, GLoader, GList, GProgressBar).
+// Stand-in for FairyGUI: GObject and its kinds (GComponent, GButton, GImage, GTextField, GLoader, GList, GProgressBar, GGroup).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,6 +26,16 @@ namespace FairyGUI
         internal bool disposed;
 
         public GComponent parent { get; internal set; }
+
+        public GGroup group;
+
+        /// <summary>
+        /// Displayed: visible, its group (if any) displayed, and its parent on the stage (GRoot is).
+        /// </summary>
+        public bool onStage
+        {
+            get { return this is GRoot || visible && (group == null || group.onStage) && parent != null && parent.onStage; }
+        }
 
         public float width
         {
@@ -152,6 +162,13 @@ namespace FairyGUI
     }
 
     public class GButton : GComponent
+    {
+    }
+
+    /// <summary>
+    /// Holds no children: its members (siblings that name it as their group) are displayed only while it is.
+    /// </summary>
+    public class GGroup : GObject
     {
     }
 

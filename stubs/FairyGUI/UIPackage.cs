@@ -88,6 +88,7 @@ namespace FairyGUI
                 case "loader": obj = new GLoader(); break;
                 case "list": obj = new GList(); break;
                 case "progress": obj = new GProgressBar(); break;
+                case "group": obj = new GGroup(); break;
                 default: throw new InvalidDataException("FairyGUI: unknown kind <" + e.Name + "> in package " + _name);
             }
             obj.name = (string)e.Attribute("name") ?? string.Empty;
@@ -110,7 +111,7 @@ namespace FairyGUI
                 else if (child.Name == "transition")
                     com.transitions.Add(new Transition((string)child.Attribute("name"), (float)child.Attribute("duration")));
                 else
-                    com.AddChild(Build(child));
+                    com.AddChild(Build(child)).group = com.GetChild((string)child.Attribute("group")) as GGroup;
             }
             if (com is GList list)
             {
