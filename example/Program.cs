@@ -1,5 +1,6 @@
 // The start: plays Unity's part (build list, scenes, frames, input) and reads one command a line.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using FairyGUI;
@@ -12,6 +13,17 @@ public static class Program
     {
         // The channel's config ("1,2,3" lists games, "2" starts FallBall); else the host's default.
         if (args.Length > 0) AndroidHost.SceneIndex = args[0];
+        // After it, NAME=VALUE gives the host's answers, or points a server that the code names at URL.
+        for (int i = 1; i < args.Length; i++)
+        {
+            int eq = args[i].IndexOf('=');
+            string name = args[i].Substring(0, Math.Max(eq, 0)), value = args[i].Substring(eq + 1);
+            if (name == "appid") AndroidHost.ObjId = value;
+            else if (name == "icons") AndroidHost.IconUrls = new List<string>(value.Split(','));
+            else if (name == "exitdialog") AndroidHost.SupportExit = value == "true";
+            else if (name.Contains("://")) EngineHost.WebHosts[name] = value;
+            else Console.WriteLine("arguments: CONFIG appid=ID icons=URL,... exitdialog=true https://HOST/=URL");
+        }
         EngineHost.PlayerPrefsFile = Path.Combine(Directory.GetCurrentDirectory(), "PlayerPrefs.txt");
         Scenes.Install();
         SceneManager.LoadScene(0);

@@ -65,6 +65,7 @@ namespace UnityEngine
             internal override object Invoke(string methodName, object[] args)
             {
                 Calls.Add(args.Length == 0 ? methodName : methodName + "(" + string.Join(",", args) + ")");
+                Debug.Log("host: " + Calls[Calls.Count - 1]);
                 switch (methodName)
                 {
                     case "isAdReady": Answer("ADManager", "AdCheckCallBack", (AdsReady ? "1#" : "0#") + args[0]); return null;
