@@ -13,9 +13,9 @@ public class PayManager : MonoBehaviour
         {
             if (_instance == null)
             {
-                // Creating a MonoBehaviour with new leaves it without a GameObject, so Awake never
-                // runs for this instance.
-                _instance = new PayManager();
+                // The scene's PayManager, else one on a new GameObject.
+                _instance = FindObjectOfType<PayManager>();
+                if (_instance == null) _instance = new GameObject("PayManager").AddComponent<PayManager>();
             }
                 
             return _instance;

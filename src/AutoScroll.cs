@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Scrolls by scrollSpeed each frame. scrollView must be assigned.
+/// Scrolls by scrollSpeed per second. scrollView must be assigned.
 /// </summary>
 public class AutoScroll : MonoBehaviour
 {
@@ -12,6 +12,6 @@ public class AutoScroll : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        scrollView.Scroll(scrollSpeed);
+        scrollView.Scroll(scrollSpeed * Time.deltaTime);
     }
 }

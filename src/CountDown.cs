@@ -14,8 +14,13 @@ public class CountDown : MonoBehaviour
         Invoke("Count", 1);
     }
 
+    bool counted;
+
+    // Runs once: from the timer, or from OnDestroy when the object goes before the timer fires.
     void Count()
     {
+        if (counted) return;
+        counted = true;
         Debug.Log("倒计时完成发送事件");
         EventManager.GetInstance.DispatchEvent("ChengGong");   
         Destroy(gameObject.GetComponent<CountDown>());

@@ -383,7 +383,10 @@ public class GameUI : MonoBehaviour
         else if (!GameManager.isCdFull)
         {
             ADManager.Instance.OpenAd("dj_mfzs");
-            SoundManager._soundManager.stop("BG");
+            if (SoundManager._soundManager)
+            {
+                SoundManager._soundManager.stop("BG");
+            }
             GameManager.CDTYPE = 0;
         }
     }

@@ -129,13 +129,12 @@ public class GetGiftUI : MonoBehaviour
         {
             controller.selectedIndex = 2;
             int random = MathUtil.GetRandomInt(1, 3);
-            (mainCom.GetChild("img3") as GLoader).url = UIPackage.GetItemURL("MainView", "tb_" + random);
-            // Compared against the previous pick before storing; the shown image already uses the
-            // first roll.
+            // Compared against the previous pick before storing.
             if (GameManager.itemClick  - 1 == random)
             {
                 random = (GameManager.itemClick +1)%4;
             }
+            (mainCom.GetChild("img3") as GLoader).url = UIPackage.GetItemURL("MainView", "tb_" + random);
             GameManager.itemClick = random;
             
             GameManager.isChoosed = true;

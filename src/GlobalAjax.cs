@@ -68,11 +68,11 @@ public class GlobalAjax : MonoBehaviour
     {
         UnityWebRequest www = UnityWebRequest.Post(url, form);
         yield return www.SendWebRequest();
-        // Both branches parse the reply text. The as cast gives null when the reply is not a JSON
-        // object, so callbacks must handle null.
+        // Both branches parse the reply text; a network error has none and gives null. The as cast
+        // gives null when the reply is not a JSON object, so callbacks must handle null.
         if (www.isNetworkError)
         {
-            SimpleJson.JsonObject www1 = SimpleJson.SimpleJson.DeserializeObject(www.downloadHandler.text) as SimpleJson.JsonObject;
+            SimpleJson.JsonObject www1 = string.IsNullOrEmpty(www.downloadHandler.text) ? null : SimpleJson.SimpleJson.DeserializeObject(www.downloadHandler.text) as SimpleJson.JsonObject;
             if (callback != null)
             {
                 callback(www1);

@@ -71,15 +71,21 @@ public class IconPushManager : BaseSprite
                 if (icon1!=null)
                 {
                     icon1.visible = true;
-                    icon2.visible = false;
-                    // In this branch bottomUI and icon2 are used without a null check, so the
-                    // layout must provide them when icon1 exists.
+                    if (icon2!=null)
+                    {
+                        icon2.visible = false;
+                    }
+                    // In this branch bottomUI is used without a null check, so the layout must
+                    // provide it.
                     bottomUI.visible = false;
                     Debug.Log("22222222222222222222222222222222222");
                 }else if (icon2!=null)
                 {
                     icon2.visible = true;
-                    icon1.visible = false;
+                    if (icon1!=null)
+                    {
+                        icon1.visible = false;
+                    }
                     bottomUI.visible = false;
                     Debug.Log("33333333333333333333333333333333333333");
                 }
@@ -176,9 +182,9 @@ public class IconPushManager : BaseSprite
     private void renderIcon(GComponent bottomUI,GComponent icon1,GComponent icon2)
     {
         Debug.Log("1111111111111111");
-        // With 4 or more icons the bottom list is filled first and bottomUI is dereferenced
-        // without a null check.
-        if (iconCount >= 4){
+        // With 3 or more icons and a bottom bar the bar's list is filled first; without a bar
+        // the side icons take the icons.
+        if (iconCount >= 3 && bottomUI!=null){
             for (int i = 0; i < bottomUI.GetChild("list").asList.numChildren; i++)
             {
                 Debug.Log("222222222222");
@@ -188,7 +194,7 @@ public class IconPushManager : BaseSprite
                 bottomUI.GetChild("list").asList.GetChildAt(i).onClick.Add(clickIcon);
                 Debug.Log("33333333333333");
             }
-            // For 4 or 5 icons only one side icon is filled; for 6 or more both are, using what
+            // For 3 to 5 icons only one side icon is filled; for 6 or more both are, using what
             // the list left behind.
             if (iconCount < 6){
                 if (icon1!=null)

@@ -36,6 +36,11 @@ public class MainSceneUI : MonoBehaviour
         ui = new MainSceneSp();
     }
 
+    private void OnDestroy()
+    {
+        EventManager.GetInstance.RemoveEventListener("LoadScene", loadScene1);
+    }
+
     private void loadScene1(object _data)
     {
         sceneName = _data.ToString();

@@ -79,7 +79,7 @@ public class MainUI_FallBall : MonoBehaviour
         { 
             backBtn.visible = false;
         }
-        backBtn.onClick.Add(onBackMenu);
+        backBtn.onClick.Add(() => BackMenu(null));
         
         hongDianImg = btn_pifu.GetChild("img_hongDian").asImage;
 
@@ -126,8 +126,8 @@ public class MainUI_FallBall : MonoBehaviour
         gComponent.GetChild("pushUI").asCom.visible = false;
 
 
-        // Zero means unset; the threshold then defaults to 1000. Earlier, isShowSkinHongDian falls
-        // back to 500 while the key is still missing.
+        // Zero means unset; the threshold then defaults to 1000, as isShowSkinHongDian reads it
+        // while the key is still missing.
         if (PlayerPrefs.GetInt("nextSkinDiamond") == 0)
         {
             PlayerPrefs.SetInt("nextSkinDiamond", 1000);
@@ -137,7 +137,7 @@ public class MainUI_FallBall : MonoBehaviour
     public void isShowSkinHongDian()
     {
         
-        int temp = PlayerPrefs.GetInt("nextSkinDiamond", 500);
+        int temp = PlayerPrefs.GetInt("nextSkinDiamond", 1000);
 
         int num = PlayerPrefs.GetInt("diamondNum");
         Debug.Log("nextSkinDiamond" + temp);

@@ -127,12 +127,13 @@ public class PlayerController : MonoBehaviour {
     public void show()
     {
         mainCamera = GameObject.Find("Main Camera");
-        douDongCamera = GameObject.Find("DouDongCamera");
+        // Find skips inactive objects, so after Start has hidden them the ones found then are kept.
+        douDongCamera = GameObject.Find("DouDongCamera") ?? douDongCamera;
         if (douDongCamera.gameObject)
         {
             douDongCamera.gameObject.SetActive(false);
         }
-        tank = GameObject.Find("Cube");
+        tank = GameObject.Find("Cube") ?? tank;
         tank.SetActive(false);
         player = GameObject.Find("Player");
 
@@ -144,16 +145,19 @@ public class PlayerController : MonoBehaviour {
 
         HuoPao2 = Resources.Load<GameObject>("cube2");
         HuoPao2 = Instantiate(HuoPao2, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.Euler(new Vector3(155, 0, 170)));
+        HuoPao2.name = "choosedPlayer";
         HuoPao2.gameObject.transform.SetParent(player.transform);
         HuoPao2.SetActive(false);
 
         HuoPao3 = Resources.Load<GameObject>("cube3");
         HuoPao3 = Instantiate(HuoPao3, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.Euler(new Vector3(90, 0, 180)));
+        HuoPao3.name = "choosedPlayer";
         HuoPao3.gameObject.transform.SetParent(player.transform);
         HuoPao3.SetActive(false);
 
         HuoPao4 = Resources.Load<GameObject>("cube4");
         HuoPao4 = Instantiate(HuoPao4, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.Euler(new Vector3(270, 0, 0)));
+        HuoPao4.name = "choosedPlayer";
         HuoPao4.gameObject.transform.SetParent(player.transform);
         HuoPao4.SetActive(false);
 

@@ -64,6 +64,7 @@ public class RotateScript : MonoBehaviour
                     }
                 break;
             case RoataionType.randdomSpeed:
+                    transform.Rotate(Time.deltaTime * Speed.x, Time.deltaTime * Speed.y * GameManager.coolDownSpeed, Time.deltaTime * Speed.z);
                     break;
             case RoataionType.SineRoation:
                     break;

@@ -161,6 +161,8 @@ public class SkinUI_FallBall : MonoBehaviour
         savenextSkinDiamond(index);
         hasIt(list.GetChildAt(index).asCom);
         GameManager.itemClick = index;
+        hideAllimgGou();
+        showChoosed();
     }
 
     private void savenextSkinDiamond(int index)

@@ -13,9 +13,9 @@ public class TipMusic : BaseSprite
         // The CountDown added here dispatches "ChengGong" one second later, which calls startClick
         // and closes this tip.
         game = GameObject.Find("Stage Camera");
-        game.AddComponent<CountDown>();
         if (game)
         {
+            game.AddComponent<CountDown>();
             game.GetComponent<Camera>().depth = 10;
         }
         Debug.Log("ssssssssssssssssssssssssssssssss");

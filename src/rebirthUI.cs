@@ -117,6 +117,7 @@ public class rebirthUI : MonoBehaviour
 
         FailUI_FallBall._Instance.show();
         countDown = 10;
+        num = 0;
         runFlag = false;
     }
 
@@ -133,6 +134,7 @@ public class rebirthUI : MonoBehaviour
         SoundManager._soundManager.stop("BG");
         hide();
         countDown = 10;
+        num = 0;
         runFlag = false;
     }
 }

@@ -94,14 +94,14 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_AutoScrollScrollsEachFrame()
+    public void Job30_AutoScrollScrollsItsSpeedEachSecond()
     {
         GameObject view = new GameObject("ScrollView");
         GameObject item = Child("Item", view);
         GameObject go = Off("AutoScroll");
         go.AddComponent<AutoScroll>().scrollView = view.AddComponent<UIScrollView>();
         go.SetActive(true);
-        Frames(10);
+        Seconds(10);
         Assert.Equal(0.5f, item.transform.localPosition.y, 4);
     }
 

@@ -311,6 +311,28 @@ public class FallBallTests : Harness
         Assert.Equal(Scenes.RingSpeed, (ring.localEulerAngles.y - before + 360) % 360, 0);
     }
 
+    [Fact]
+    public void Ring_RandomSpeedTurnsAtTheSpeedItPicks()
+    {
+        RotateScript ring = new GameObject("Ring").AddComponent<RotateScript>();
+        ring.Type = RoataionType.randdomSpeed;
+        Seconds(1.1f);
+        float before = ring.transform.localEulerAngles.y;
+        Seconds(0.5f);
+        Assert.InRange(ring.Speed.y, 20, 79);
+        Assert.Equal(ring.Speed.y * 0.5f, (ring.transform.localEulerAngles.y - before + 360) % 360, 0);
+    }
+
+    [Fact]
+    public void Player_ShowAfterStartSetsTheCannonsUpAgain()
+    {
+        Play();
+        GameManager.itemClick = 2;
+        GameManager.isChoosed = true;
+        PlayerController._instance.show();
+        Assert.True(PlayerController._instance.choosePlayer.activeInHierarchy);
+    }
+
     /// <summary>Opens the screen whose button asks for that video; gives the button.</summary>
     static GObject RewardButton(int cdType)
     {
@@ -396,6 +418,11 @@ public class FallBallTests : Harness
         Assert.Equal(2, Page("GetGiftUI"));
         Assert.InRange(GameManager.itemClick, 1, 3);
         Assert.True(GameManager.isChoosed);
+        for (int i = 0; i < 30; i++)
+        {
+            gift.show(3);
+            Assert.Equal("ui://MainView/tb_" + GameManager.itemClick, ((GLoader)UI("GetGiftUI/img3")).url);
+        }
 
         var pages = new HashSet<int>();
         for (int i = 0; i < 60; i++)

@@ -197,7 +197,7 @@ public class HubTests : Harness
     [InlineData(0, false, false, false, 0)]
     [InlineData(1, false, true, false, 1)]
     [InlineData(2, true, true, true, 2)]
-    [InlineData(3, true, true, true, 2)]
+    [InlineData(3, true, true, true, 3)]
     [InlineData(4, true, true, true, 4)]
     [InlineData(5, true, true, true, 5)]
     [InlineData(6, true, true, true, 6)]
@@ -214,6 +214,21 @@ public class HubTests : Harness
             .Select(c => c.GetChild("loader").asLoader.url).Where(u => !string.IsNullOrEmpty(u)).ToList();
         Assert.Equal(filled, shown.Distinct().Count());
         Assert.Equal(filled, shown.Count);
+    }
+
+    [Fact]
+    public void IconPushManagerFillsTheSideIconsOfALayoutWithoutTheBarOrTheSecondIcon()
+    {
+        AndroidManager.Init();
+        UIPackage.AddPackage("UI/MainScene");
+        GComponent push = UIPackage.CreateObject("MainScene", "MainUI").asCom.GetChild("pushUI").asCom, one = UIPackage.CreateObject("MainScene", "IconItem").asCom, two = UIPackage.CreateObject("MainScene", "IconItem").asCom;
+        AndroidHost.IconUrls = new List<string> { "a", "b", "c", "d" };
+        IconPushManager.getInst().BindUI(null, one, two);
+        Assert.Equal(2, new[] { one, two }.Select(c => c.GetChild("loader").asLoader.url).Intersect(AndroidHost.IconUrls).Count());
+        AndroidHost.IconUrls = new List<string> { "e" };
+        IconPushManager.getInst().BindUI(push, one);
+        Assert.True(one.visible);
+        Assert.Equal("e", one.GetChild("loader").asLoader.url);
     }
 
     [Fact]

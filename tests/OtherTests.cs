@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using Caltevia;
 using Caltevia.TileMaster;
@@ -178,7 +180,7 @@ public class OtherTests : Harness
     }
 
     [Fact]
-    public void GlobalAjaxSendsAnEmptyFormForNoFieldsAndGivesNullForANonObjectReply()
+    public void GlobalAjaxSendsAnEmptyFormForNoFieldsAndGivesNullForANonObjectReplyOrANetworkError()
     {
         GlobalAjax ajax = new GameObject("Ajax").AddComponent<GlobalAjax>();
         var got = new List<string>();
@@ -188,6 +190,16 @@ public class OtherTests : Harness
         ajax.PostInGame(ajax, url, null, r => { called = true; reply = r; });
         Frames(2);
         Assert.Equal("POST / ", got.Single());
+        Assert.True(called);
+        Assert.Null(reply);
+
+        var closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        closed.Stop();
+        called = false;
+        reply = new SimpleJson.JsonObject();
+        ajax.PostInGame(ajax, "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/", null, r => { called = true; reply = r; });
+        Frames(2);
         Assert.True(called);
         Assert.Null(reply);
     }
