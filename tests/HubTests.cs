@@ -16,10 +16,7 @@ public class HubTests : Harness
     /// <summary>A local server on 127.0.0.1 that answers one request with reply and notes "METHOD /path body".</summary>
     internal static string Serve(string reply, List<string> got)
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-        probe.Stop();
+        string url = FreeUrl();
         var listener = new HttpListener();
         listener.Prefixes.Add(url);
         listener.Start();
@@ -32,6 +29,16 @@ public class HubTests : Harness
             c.Response.Close();
             listener.Stop();
         });
+        return url;
+    }
+
+    /// <summary>A URL on 127.0.0.1 at a port that nothing listens on.</summary>
+    internal static string FreeUrl()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
         return url;
     }
 
