@@ -15,28 +15,28 @@ namespace Game.HitBall.Scripts
 		/// </summary>
 		public static void initEvent()
 		{
-			EventManager.GetInstance.AddEventListener("level_fail_mfzs_ready_success", checkFun1);
-			EventManager.GetInstance.AddEventListener("level_fail_mfzs_ready_fail", checkFun2);
+			EventManager.GetInstance.AddEventListener("level_fail_mfzs_ready_success", levelFailReadySuccess);
+			EventManager.GetInstance.AddEventListener("level_fail_mfzs_ready_fail", levelFailReadyFail);
 
-			EventManager.GetInstance.AddEventListener("dj_mfzs_ready_success", checkFun3);
-			EventManager.GetInstance.AddEventListener("dj_mfzs_ready_fail", checkFun4);
+			EventManager.GetInstance.AddEventListener("dj_mfzs_ready_success", djReadySuccess);
+			EventManager.GetInstance.AddEventListener("dj_mfzs_ready_fail", djReadyFail);
 			
-			EventManager.GetInstance.AddEventListener("skin_ready_success", checkFun5);
-			EventManager.GetInstance.AddEventListener("skin_ready_fail", checkFun6);
+			EventManager.GetInstance.AddEventListener("skin_ready_success", skinReadySuccess);
+			EventManager.GetInstance.AddEventListener("skin_ready_fail", skinReadyFail);
 			
 
-			EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_success", watchFun1);
-			EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_fail", watchFun2);
+			EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_success", levelFailVideoSuccess);
+			EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_fail", levelFailVideoFail);
 			
-			EventManager.GetInstance.AddEventListener("dj_mfzs_video_success", watchFun3);
-			EventManager.GetInstance.AddEventListener("dj_mfzs_video_fail", watchFun4);
+			EventManager.GetInstance.AddEventListener("dj_mfzs_video_success", djVideoSuccess);
+			EventManager.GetInstance.AddEventListener("dj_mfzs_video_fail", djVideoFail);
 			
-			EventManager.GetInstance.AddEventListener("skin_video_success", watchFun5);
-			EventManager.GetInstance.AddEventListener("skin_video_fail", watchFun6);
+			EventManager.GetInstance.AddEventListener("skin_video_success", skinVideoSuccess);
+			EventManager.GetInstance.AddEventListener("skin_video_fail", skinVideoFail);
 		}
 
 
-		static void checkFun1(object _data)
+		static void levelFailReadySuccess(object _data)
 		{
 			ButtonCanvas.hasVideo = true;
 		}
@@ -44,60 +44,60 @@ namespace Game.HitBall.Scripts
 		/// If no video is ready after a level fail, the lose flow runs at once instead of offering
 		/// a revive.
 		/// </summary>
-		static void checkFun2(object _data)
+		static void levelFailReadyFail(object _data)
 		{
 			ButtonCanvas.Instance.PostLose();
         }
         
-		static void checkFun3(object _data)
+		static void djReadySuccess(object _data)
 		{
 			ButtonCanvas.Instance.propPanel.SetActive(true);
 		}
-		static void checkFun4(object _data)
+		static void djReadyFail(object _data)
 		{
 			ButtonCanvas.Instance.propPanel.SetActive(false);
 		}
 		
-		static void checkFun5(object _data)
+		static void skinReadySuccess(object _data)
 		{
 			SkinManager_HitBall.Instance.setBtnVideo(true);
 		}
-		static void checkFun6(object _data)
+		static void skinReadyFail(object _data)
 		{
 			SkinManager_HitBall.Instance.setBtnVideo(false);
 		}
 		
 		
-		static void watchFun1(object _data)
+		static void levelFailVideoSuccess(object _data)
 		{
 			ButtonCanvas.Instance.ReviveGame();
 		}
 		/// <summary>
 		/// A failed video ends the level the same way as having no video ready.
 		/// </summary>
-		static void watchFun2(object _data)
+		static void levelFailVideoFail(object _data)
 		{
 			ButtonCanvas.Instance.PostLose();
 		}
 		
-		static void watchFun3(object _data)
+		static void djVideoSuccess(object _data)
 		{
 			PropManager.Instance.videoReward();
 		}
-		static void watchFun4(object _data)
+		static void djVideoFail(object _data)
 		{
 			PropManager.Instance.videoFail();
 		}
 		
 		
-		static void watchFun5(object _data)
+		static void skinVideoSuccess(object _data)
 		{
 			SkinManager_HitBall.Instance.rewardSkin();
 		}
 		/// <summary>
 		/// Closing the panel without rewardSkin means the skin is not granted.
 		/// </summary>
-		static void watchFun6(object _data)
+		static void skinVideoFail(object _data)
 		{
 			SkinManager_HitBall.Instance.closeSkinPanel();
 		}

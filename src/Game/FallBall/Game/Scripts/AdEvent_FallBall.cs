@@ -12,24 +12,24 @@ namespace Game.FallBall.Game.Scripts
 	{
 		public static void initEvent()
 		{
-			EventManager.GetInstance.AddEventListener("level_fail_mfzs_ready_success", checkFun1);
-			EventManager.GetInstance.AddEventListener("dj_mfzs_ready_success", checkFun2);
-			EventManager.GetInstance.AddEventListener("level_fail_mfzs_ready_fail", checkFun3);
-			EventManager.GetInstance.AddEventListener("dj_mfzs_ready_fail", checkFun4);
+			EventManager.GetInstance.AddEventListener("level_fail_mfzs_ready_success", levelFailReadySuccess);
+			EventManager.GetInstance.AddEventListener("dj_mfzs_ready_success", djReadySuccess);
+			EventManager.GetInstance.AddEventListener("level_fail_mfzs_ready_fail", levelFailReadyFail);
+			EventManager.GetInstance.AddEventListener("dj_mfzs_ready_fail", djReadyFail);
 			
 			
-			EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_success", watchFun1);
-			EventManager.GetInstance.AddEventListener("dj_mfzs_video_success", watchFun2);
+			EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_success", levelFailVideoSuccess);
+			EventManager.GetInstance.AddEventListener("dj_mfzs_video_success", djVideoSuccess);
 			
-			EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_fail", watchFun3);
-			EventManager.GetInstance.AddEventListener("dj_mfzs_video_fail", watchFun4);
+			EventManager.GetInstance.AddEventListener("level_fail_mfzs_video_fail", levelFailVideoFail);
+			EventManager.GetInstance.AddEventListener("dj_mfzs_video_fail", djVideoFail);
 		}
 
 
 		/// <summary>
 		/// On failure only the music resumes. Cooldown state stays as the ready handler left it.
 		/// </summary>
-		static void watchFun4(object _data)
+		static void djVideoFail(object _data)
 		{
 			Debug.Log("wwwwwwwwwwwwwwwwwwffffffffffffffffffffffffffff4");
 			SoundManager._soundManager.play("BG");
@@ -37,7 +37,7 @@ namespace Game.FallBall.Game.Scripts
 		/// <summary>
 		/// Game state is restored before the fail screen shows, and the music resumes.
 		/// </summary>
-		static void watchFun3(object _data)
+		static void levelFailVideoFail(object _data)
 		{
 			Debug.Log("wwwwwwwwwwwwwwwwwwffffffffffffffffffffffffffff3");
 			GameManager._gameManager.GameStarted = true;
@@ -49,7 +49,7 @@ namespace Game.FallBall.Game.Scripts
 		/// GameManager.CDTYPE must be set before the video is requested. A value with no branch
 		/// here does nothing, and the music is not resumed either.
 		/// </summary>
-		static void watchFun2(object _data)
+		static void djVideoSuccess(object _data)
 		{
 			Debug.Log("wwwwwwwwwwwwwwwwwwffffffffffffffffffffffffffff2");
 			if (GameManager.CDTYPE == 0)
@@ -115,7 +115,7 @@ namespace Game.FallBall.Game.Scripts
 			}
 		}
 
-		static void watchFun1(object _data)
+		static void levelFailVideoSuccess(object _data)
 		{
 			Debug.Log("wwwwwwwwwwwwwwwwwwffffffffffffffffffffffffffff1");
 			GameManager._gameManager.GameStarted = true;
@@ -126,7 +126,7 @@ namespace Game.FallBall.Game.Scripts
 		/// <summary>
 		/// CDTYPE 2 stays ready even when no video is ready, unlike 0 and 1.
 		/// </summary>
-		static void checkFun4(object _data)
+		static void djReadyFail(object _data)
 		{
 			Debug.Log("ccccccccccccccccffffffffffffffffffffffffffff4");
 			if (GameManager.CDTYPE == 0)
@@ -143,14 +143,14 @@ namespace Game.FallBall.Game.Scripts
 			}
 		}
 
-		static void checkFun3(object _data)
+		static void levelFailReadyFail(object _data)
 		{
 
 			Debug.Log("ccccccccccccccccffffffffffffffffffffffffffff3");
 			FailUI_FallBall._Instance.show();
 		}
         
-		static void checkFun2(object _data)
+		static void djReadySuccess(object _data)
 		{
 			Debug.Log("ccccccccccccccccffffffffffffffffffffffffffff2");
 			if (GameManager.CDTYPE == 0)
@@ -170,7 +170,7 @@ namespace Game.FallBall.Game.Scripts
         }
 		
 
-		static void checkFun1(object _data)
+		static void levelFailReadySuccess(object _data)
 		{
 			Debug.Log("ccccccccccccccccffffffffffffffffffffffffffff1");
 			// Each ready event restarts the revive countdown at 10. CanRebirth is cleared so the
