@@ -55,9 +55,7 @@ public class XmlReader : MonoBehaviour
     public static List<SkinData> ReadSkinData(string path)
     {
         List<SkinData> skinDataList = new List<SkinData> { };
-        // The created TextAsset is replaced at once by the loaded one.
-        TextAsset ts = new TextAsset();
-        ts = (TextAsset)Resources.Load(path);
+        TextAsset ts = (TextAsset)Resources.Load(path);
 
         // SecurityParser builds a SecurityElement tree, so attribute values come back as strings
         // and are parsed here.
@@ -101,8 +99,7 @@ public class XmlReader : MonoBehaviour
     public static List<ItemData> ReadItemData(string path)
     {
         List<ItemData> itemDataList = new List<ItemData> { };
-        TextAsset ts = new TextAsset();
-        ts = (TextAsset)Resources.Load(path);
+        TextAsset ts = (TextAsset)Resources.Load(path);
         SecurityParser mXml = new SecurityParser();
         mXml.LoadXml(ts.text);
 
@@ -156,8 +153,7 @@ public class XmlReader : MonoBehaviour
     public static List<LevelData> ReadLevelData(string path)
     {
         List<LevelData> levelDataList = new List<LevelData> { };
-        TextAsset ts = new TextAsset();
-        ts = (TextAsset)Resources.Load(path);
+        TextAsset ts = (TextAsset)Resources.Load(path);
         SecurityParser mXml = new SecurityParser();
         mXml.LoadXml(ts.text);
 
@@ -214,9 +210,8 @@ public class XmlReader : MonoBehaviour
 
     public static List<EndlessData> ReadEndlessData(string path)
     {
-        List<EndlessData> endlessData = new List<EndlessData> { };
-        TextAsset ts = new TextAsset();
-        ts = (TextAsset)Resources.Load(path);
+        List<EndlessData> endlessDataList = new List<EndlessData> { };
+        TextAsset ts = (TextAsset)Resources.Load(path);
         SecurityParser mXml = new SecurityParser();
         mXml.LoadXml(ts.text);
 
@@ -232,27 +227,27 @@ public class XmlReader : MonoBehaviour
 
             if (table.Tag.Equals("table"))
             {
-                EndlessData temp = new EndlessData();
-                temp.id= int.Parse(table.Attribute("id"));
+                EndlessData endlessData = new EndlessData();
+                endlessData.id= int.Parse(table.Attribute("id"));
                 // Ten score thresholds are stored in ascending order: score20 at index 0 up to
                 // score3000 at index 9; callers rely on this position mapping, not on the
                 // attribute names.
-                temp.weights = new int[10];
-                temp.weights[0] = int.Parse(table.Attribute("score20"));
-                temp.weights[1] = int.Parse(table.Attribute("score50"));
-                temp.weights[2] = int.Parse(table.Attribute("score100"));
-                temp.weights[3] = int.Parse(table.Attribute("score180"));
-                temp.weights[4] = int.Parse(table.Attribute("score250"));
-                temp.weights[5] = int.Parse(table.Attribute("score350"));
-                temp.weights[6] = int.Parse(table.Attribute("score500"));
-                temp.weights[7] = int.Parse(table.Attribute("score800"));
-                temp.weights[8] = int.Parse(table.Attribute("score1500"));
-                temp.weights[9] = int.Parse(table.Attribute("score3000"));
-                endlessData.Add(temp);
+                endlessData.weights = new int[10];
+                endlessData.weights[0] = int.Parse(table.Attribute("score20"));
+                endlessData.weights[1] = int.Parse(table.Attribute("score50"));
+                endlessData.weights[2] = int.Parse(table.Attribute("score100"));
+                endlessData.weights[3] = int.Parse(table.Attribute("score180"));
+                endlessData.weights[4] = int.Parse(table.Attribute("score250"));
+                endlessData.weights[5] = int.Parse(table.Attribute("score350"));
+                endlessData.weights[6] = int.Parse(table.Attribute("score500"));
+                endlessData.weights[7] = int.Parse(table.Attribute("score800"));
+                endlessData.weights[8] = int.Parse(table.Attribute("score1500"));
+                endlessData.weights[9] = int.Parse(table.Attribute("score3000"));
+                endlessDataList.Add(endlessData);
             }
         }
 
         Debug.Log("XmlReader:ReadEndlessData is reading...");
-        return endlessData;
+        return endlessDataList;
     }
 }
