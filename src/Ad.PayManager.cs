@@ -26,7 +26,7 @@ public class PayManager : MonoBehaviour
 
     private static AndroidJavaClass m_unityPlayer;
     private static AndroidJavaObject m_curActivity;
-    private static bool IsPay = false;
+    private static bool isExist = false;
 
     public static string PlaqueAd = null;
     public static int heng = 640;
@@ -48,11 +48,11 @@ public class PayManager : MonoBehaviour
     private void Awake () { 
         Debug.Log("初始化PayManager");
         // The static flag lets only the first instance survive scene loads and fetch the activity.
-        if (!IsPay)
+        if (!isExist)
         {
             DontDestroyOnLoad(gameObject);
             Init();
-            IsPay = true;
+            isExist = true;
         }
     }
     

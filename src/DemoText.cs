@@ -18,7 +18,7 @@ public class DemoText : BaseSprite
     {
         Debug.Log("guanbi");
         this.dispose();
-        EventManager.GetInstance.RemoveEventListener("TuiChu",new Event_CallBack(closeFGUI));
+        EventManager.GetInstance.RemoveEventListener("TuiChu",closeFGUI);
     }
 
     
@@ -42,7 +42,7 @@ public class DemoText : BaseSprite
         btn.onClick.Add(this.startClick);
         // The listener is added only after the UI loads. A "TuiChu" sent before that does not
         // close this screen.
-        EventManager.GetInstance.AddEventListener("TuiChu", new Event_CallBack(closeFGUI));
+        EventManager.GetInstance.AddEventListener("TuiChu", closeFGUI);
     }
 
     void OnDestroy()

@@ -72,10 +72,10 @@ public class GlobalAjax : MonoBehaviour
         // gives null when the reply is not a JSON object, so callbacks must handle null.
         if (www.isNetworkError)
         {
-            SimpleJson.JsonObject www1 = string.IsNullOrEmpty(www.downloadHandler.text) ? null : SimpleJson.SimpleJson.DeserializeObject(www.downloadHandler.text) as SimpleJson.JsonObject;
+            SimpleJson.JsonObject json = string.IsNullOrEmpty(www.downloadHandler.text) ? null : SimpleJson.SimpleJson.DeserializeObject(www.downloadHandler.text) as SimpleJson.JsonObject;
             if (callback != null)
             {
-                callback(www1);
+                callback(json);
             }
         }
         else
@@ -86,9 +86,9 @@ public class GlobalAjax : MonoBehaviour
 
                 Debug.LogError(string.Format("config------>{0}", result));
 
-                SimpleJson.JsonObject www1 = SimpleJson.SimpleJson.DeserializeObject(result) as SimpleJson.JsonObject;
+                SimpleJson.JsonObject json = SimpleJson.SimpleJson.DeserializeObject(result) as SimpleJson.JsonObject;
 
-                callback(www1);
+                callback(json);
 
             }
         }

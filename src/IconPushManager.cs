@@ -241,7 +241,7 @@ public class IconPushManager : BaseSprite
                 }
                 if (icon2!=null)
                 {
-                    icon2.GetChild("loader").asLoader.url = MathUtil.randomRemove(iconList);;
+                    icon2.GetChild("loader").asLoader.url = MathUtil.randomRemove(iconList);
                     icon2.onClick.Add(clickIcon);
                 }
             }            

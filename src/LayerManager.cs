@@ -10,7 +10,7 @@ public class LayerManager
     /// <summary>
     /// Order sets stacking: layers added later draw above earlier ones, so Guide is on top.
     /// </summary>
-    private string[] arr = new string[]{"Sprite","Window","Top","Guide"};
+    private string[] layerNames = new string[]{"Sprite","Window","Top","Guide"};
     
     public static LayerManager getInst()
     {
@@ -28,9 +28,9 @@ public class LayerManager
     }
 
     public void initLayer(){
-        for (var i = 0; i < arr.Length; i++){
+        for (var i = 0; i < layerNames.Length; i++){
             GComponent layer = new GComponent();
-            layer.name = arr[i];
+            layer.name = layerNames[i];
             // Each layer is found later by this name, so names must stay unique under GRoot.
             GRoot._inst.AddChild(layer);
         }

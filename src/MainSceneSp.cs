@@ -46,8 +46,6 @@ public class MainSceneSp : BaseSprite
     /// <param name="_data"></param>
     void uiComplete(object _data)
     {
-        // Each config entry is a game number; the list controller index is that number minus one.
-        string[] ConfigArr = config.Split(',');
         //添加load事件
         doOnce(1, resetList);
         //初始化列表
@@ -145,7 +143,7 @@ public class MainSceneSp : BaseSprite
         {
             Debug.Log("储存当前几个场景");
             PlayerPrefs.SetInt("SceneIndex", 1);
-            SetSceeIndex(ConfigArr);
+            SetSceneIndex(ConfigArr);
             //单模式获取插屏ID
             PayManager.PlaqueAd = "level_fail";
             Debug.Log("单模式"+PayManager.PlaqueAd);
@@ -199,7 +197,7 @@ public class MainSceneSp : BaseSprite
     /// <summary>
     /// 设置游戏场景
     /// </summary>
-    void SetSceeIndex(string[] arr)
+    void SetSceneIndex(string[] arr)
     {
         // Game numbers 1 to 5, 7 and 8 are handled; 6 and any other value launch nothing.
         if (int.Parse(arr[0])==1)

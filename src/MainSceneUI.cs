@@ -32,16 +32,16 @@ public class MainSceneUI : MonoBehaviour
         Input.multiTouchEnabled = false;
         GRoot.inst.SetContentScaleFactor(640,1136, UIContentScaler.ScreenMatchMode.MatchWidth);
         //监听异步加载切换场景事件
-        EventManager.GetInstance.AddEventListener("LoadScene", loadScene1);
+        EventManager.GetInstance.AddEventListener("LoadScene", loadScene);
         ui = new MainSceneSp();
     }
 
     private void OnDestroy()
     {
-        EventManager.GetInstance.RemoveEventListener("LoadScene", loadScene1);
+        EventManager.GetInstance.RemoveEventListener("LoadScene", loadScene);
     }
 
-    private void loadScene1(object _data)
+    private void loadScene(object _data)
     {
         sceneName = _data.ToString();
         this.StartCoroutine("LoadScene2");

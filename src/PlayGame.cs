@@ -2,17 +2,17 @@ using UnityEngine;
 
 public class PlayGame : MonoBehaviour
 {
-    private GameObject game;
+    private GameObject stageCamera;
     // Use this for initialization
     void Start()
     {
 
         // Find returns null when no "Stage Camera" exists, so the depth change is skipped.
-        game = GameObject.Find("Stage Camera");
-        if (game)
+        stageCamera = GameObject.Find("Stage Camera");
+        if (stageCamera)
         {
             // Depth 10 draws this camera after cameras with lower depth.
-            game.GetComponent<Camera>().depth = 10;
+            stageCamera.GetComponent<Camera>().depth = 10;
         }
       
 

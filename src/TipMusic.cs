@@ -4,23 +4,23 @@ using UnityEngine;
 
 public class TipMusic : BaseSprite
 {
-    private GameObject game;
+    private GameObject stageCamera;
     private string Tip;
     public TipMusic(string text) : base()
     {
         Tip = text;
         
-        // The CountDown added here dispatches "ChengGong" one second later, which calls startClick
+        // The CountDown added here dispatches "ChengGong" one second later, which calls closeFGUI
         // and closes this tip.
-        game = GameObject.Find("Stage Camera");
-        if (game)
+        stageCamera = GameObject.Find("Stage Camera");
+        if (stageCamera)
         {
-            game.AddComponent<CountDown>();
-            game.GetComponent<Camera>().depth = 10;
+            stageCamera.AddComponent<CountDown>();
+            stageCamera.GetComponent<Camera>().depth = 10;
         }
         Debug.Log("ssssssssssssssssssssssssssssssss");
         createUIAsync("MainTip", "Tip", this.uiComplete);
-        EventManager.GetInstance.AddEventListener("ChengGong", new Event_CallBack(this.startClick));
+        EventManager.GetInstance.AddEventListener("ChengGong", closeFGUI);
     }
 
     public void Vanish()
@@ -41,11 +41,11 @@ public class TipMusic : BaseSprite
         ADManager.Instance.OpenAd("skin");
     }
 
-    private void startClick(object _data)
+    private void closeFGUI(object _data)
     {
         dispose();
         Debug.Log("关闭场景");
-        EventManager.GetInstance.RemoveEventListener("ChengGong", new Event_CallBack(this.startClick));
+        EventManager.GetInstance.RemoveEventListener("ChengGong", closeFGUI);
     }
     
 }

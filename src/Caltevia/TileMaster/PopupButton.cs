@@ -12,20 +12,20 @@ namespace Caltevia.TileMaster
         private ProjectConstants.Scenes popupScene;
         public void OpenSpecifiedPopup()
         {
-            Scenr = popupScene.ToString();
+            SceneName = popupScene.ToString();
             Debug.Log("当前主页钻石按钮"+ popupScene.ToString());
             // ButAds is static and keeps the last reported answer; until a success arrives, a
             // press only logs.
             if (ButAds)
             {
-                Debug.Log("视频准备成功" + Scenr);
+                Debug.Log("视频准备成功" + SceneName);
                 // Only LivesPopup and IAP open a popup; any other configured scene does nothing.
-                if (ProjectConstants.Scenes.LivesPopup.ToString() == Scenr)
+                if (ProjectConstants.Scenes.LivesPopup.ToString() == SceneName)
                 {
                     Debug.Log("钻石");
                     MonoSingleton<SceneManager>.Instance.OpenPopup(ProjectConstants.Scenes.LivesPopup);
                 }
-                else if (Scenr == ProjectConstants.Scenes.IAP.ToString())
+                else if (SceneName == ProjectConstants.Scenes.IAP.ToString())
                 {
                     Debug.Log("体力");
                     MonoSingleton<SceneManager>.Instance.OpenPopup(ProjectConstants.Scenes.IAP);
@@ -66,7 +66,7 @@ namespace Caltevia.TileMaster
         {
             ButAds = false;
         }
-        private static string Scenr = "";
+        private static string SceneName = "";
        
 
     }
