@@ -4,7 +4,7 @@ public class ApplyMaterial : MonoBehaviour {
 	public Material[] Mats ;
 	public bool Isrot = false;
 	public Vector3 r ;
-	bool  f  ; 
+	bool  odd  ; 
 	public bool applymesh;
 	public bool scale;
 	// Use this for initialization
@@ -13,11 +13,10 @@ public class ApplyMaterial : MonoBehaviour {
 		// Starts at 1, so the first child keeps its own material and transform.
 		for (int i = 1 ;i <transform.childCount;i++)
 		{
-			// Flipping f alternates children between Mats[1] and Mats[0], so Mats needs at least
+			// Flipping odd alternates children between Mats[1] and Mats[0], so Mats needs at least
 			// two entries.
-			f = !f;
-			int a = f  ? 1 : 0;
-			transform.GetChild(i).GetComponent<MeshRenderer>().material=Mats[a];
+			odd = !odd;
+			transform.GetChild(i).GetComponent<MeshRenderer>().material=Mats[odd  ? 1 : 0];
 			// r doubles on each child, so the third child is turned by 4 times the start value.
 			r+=r;
 			if(Isrot)

@@ -32,10 +32,10 @@ public class FPSTool : MonoBehaviour
     private void OnGUI()
     {
         //设置调试面板样式和显示内容
-        GUIStyle fontsize = new GUIStyle();
-        fontsize.fontSize = 50;
-        fontsize.normal.textColor = new Color(1, 0, 0);
-        GUILayout.Label(" " + fps.ToString("f2"), fontsize);
+        GUIStyle style = new GUIStyle();
+        style.fontSize = 50;
+        style.normal.textColor = new Color(1, 0, 0);
+        GUILayout.Label(" " + fps.ToString("f2"), style);
     }
 
     // Update is called once per frame

@@ -21,8 +21,7 @@ public class ObstacleDestroy : MonoBehaviour
 		// Disabled at once so a fading block cannot be hit again.
 		GetComponent<Collider> ().enabled = false;
 
-		Vector3 scale = transform.localScale;
-        LeanTween.scale(this.gameObject,scale* 2f, 0.5f);
+        LeanTween.scale(this.gameObject,transform.localScale* 2f, 0.5f);
         LeanTween.alpha(this.gameObject,0f, 0.3f);
         // Matches the 0.5 s scale tween so the object is destroyed when it ends.
         yield return new WaitForSeconds (0.5f);

@@ -12,12 +12,8 @@ public class StopDestroy : MonoBehaviour
     }
     IEnumerator Start()
     {
-        Vector3 _scale = transform.localScale;
         // Grows to 1.5x over 0.1s, then the wait below lets the tween finish before destroying.
-        LeanTween.scale(this.gameObject, _scale * 1.5f, 0.1f);
-        for (int i = 0; i < this.gameObject.transform.childCount; i++)
-        {
-        }
+        LeanTween.scale(this.gameObject, transform.localScale * 1.5f, 0.1f);
 
         yield return new WaitForSeconds(0.1f);
 
