@@ -217,7 +217,7 @@ public class BulletScript : MonoBehaviour
             {
                 // A super bullet ignores the fail and adds StopDestroy to the first child of the
                 // Stop block's parent.
-                incoming.collider.transform.parent.GetChild(0).gameObject.transform.gameObject.AddComponent<StopDestroy>();
+                incoming.collider.transform.parent.GetChild(0).gameObject.AddComponent<StopDestroy>();
                 Destroy(this.gameObject);
             }
         }

@@ -33,7 +33,7 @@ public class GameUI : MonoBehaviour
 
     private GComponent coolDownCom;
     private GImage _mask0;
-    private float _time1;   //coolDownCom上的时间
+    private float coolDownTime;   //coolDownCom上的时间
 
     private GImage coolDownJia;
     private GImage img_notFullcd;   //cd技能前
@@ -105,7 +105,7 @@ public class GameUI : MonoBehaviour
         hidecoolDownImg();
 
 
-        _time1 = 5;
+        coolDownTime = 5;
         _mask0 = coolDownCom.GetChild("mask").asImage;
         _mask0.visible = false;
         coolDownJia = coolDownCom.GetChild("img_jia").asImage;
@@ -176,8 +176,7 @@ public class GameUI : MonoBehaviour
 
     public void showDiamondNum()
     {
-        int num = PlayerPrefs.GetInt("diamondNum");
-        tex_diamondNum.text = "" + num;
+        tex_diamondNum.text = "" + PlayerPrefs.GetInt("diamondNum");
     }
 
     /// <summary>
@@ -197,16 +196,16 @@ public class GameUI : MonoBehaviour
 
     public void backGroundOnEvent()
     {
-        backGround.onTouchBegin.Add(ttt);
-        backGround.onTouchEnd.Add(aaa);
+        backGround.onTouchBegin.Add(backGroundOnTouchBegin);
+        backGround.onTouchEnd.Add(backGroundOnTouchEnd);
     }
 
-    public void ttt()
+    public void backGroundOnTouchBegin()
     {
         GameManager.cdNotfullbtn = true;
     }
 
-    public void aaa()
+    public void backGroundOnTouchEnd()
     {
         GameManager.cdNotfullbtn = false;
     }
@@ -276,8 +275,8 @@ public class GameUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs each frame while the slowdown is active. _time1 counts down from 5 seconds; the mask
-    /// shrinks with fillAmount = _time1 / 5, e.g. 2.5 s left gives 0.5. Game speed stays at 0.2
+    /// Runs each frame while the slowdown is active. coolDownTime counts down from 5 seconds; the mask
+    /// shrinks with fillAmount = coolDownTime / 5, e.g. 2.5 s left gives 0.5. Game speed stays at 0.2
     /// until the timer passes -0.1, then returns to 1.
     /// </summary>
     public void runCoolDownCdfull()
@@ -289,8 +288,8 @@ public class GameUI : MonoBehaviour
 
         img_fullcd.visible = true;
         _mask0.visible = true;
-        _time1 -= Time.deltaTime;
-        if (_time1 < -0.1f)
+        coolDownTime -= Time.deltaTime;
+        if (coolDownTime < -0.1f)
         {
             // With no charges left the button goes back to the empty state; otherwise
             // isCoolDownCDFull stays true.
@@ -310,8 +309,8 @@ public class GameUI : MonoBehaviour
         }
         else
         {
-            // Same as _time1 / 5 after simplifying.
-            _mask0.fillAmount = 1 - (5 - _time1) / 5;
+            // Same as coolDownTime / 5 after simplifying.
+            _mask0.fillAmount = 1 - (5 - coolDownTime) / 5;
             GameManager.coolDownSpeed = 0.2f;
         }
     }
@@ -403,7 +402,7 @@ public class GameUI : MonoBehaviour
         {
             Debug.Log("kkkkkkkk1111111");
             GameManager.isCoolDownCDFull = true;
-            _time1 = 5;
+            coolDownTime = 5;
 
             PlayerPrefs.SetInt("coolDownNumb", PlayerPrefs.GetInt("coolDownNumb") - 1);
             showcoolDownNum();

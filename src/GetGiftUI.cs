@@ -53,8 +53,8 @@ public class GetGiftUI : MonoBehaviour
     }
 
     /// <summary>
-    /// 10 means "no choice given" and is replaced with a random outcome; GetRandomInt(0,3) is
-    /// assumed to cover all four cases, which depends on its bounds.
+    /// 10 means "no choice given" and is replaced with a random outcome; GetRandomInt(0,3) covers
+    /// all four cases, as it includes both ends.
     /// </summary>
     public void show(int indexs = 10)
     {

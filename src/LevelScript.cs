@@ -164,7 +164,7 @@ public class LevelScript : MonoBehaviour
 
             seq.append(LeanTween.moveLocalY(RotatingRings[index], RotatingRings[index].transform.localPosition.y + 0.006f, 1).setEaseInSine());
             seq.append(()=> {
-                base.Invoke("Change", 1f);
+                Invoke("Change", 1f);
                 // Inside the lambda, i is the field i, which SpawnLevel's caller has already set
                 // equal to index.
                 ringMaterials[i].materials[0].color = FinalColor;

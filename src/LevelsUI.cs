@@ -10,7 +10,7 @@ public class LevelsUI : MonoBehaviour
 {
     private GComponent gComponent;
     private GComponent mainView;
-    private GComponent btn_play;
+    private GComponent btn_returnHome;
     private GImage img_unLockState;
     private GImage img_lockState;
     private GImage img_lock;
@@ -35,8 +35,8 @@ public class LevelsUI : MonoBehaviour
         gComponent.SetSize(GRoot.inst.width, GRoot.inst.height);
         gComponent.AddRelation(GRoot.inst, RelationType.Size);
 
-        btn_play = gComponent.GetChild("btn_returnHome").asCom;
-        btn_play.onClick.Add(btn_returnHomeOnClick);
+        btn_returnHome = gComponent.GetChild("btn_returnHome").asCom;
+        btn_returnHome.onClick.Add(btn_returnHomeOnClick);
         
         _list = gComponent.GetChild("list").asList;
         _list.itemRenderer = RenderListItem;
@@ -77,9 +77,7 @@ public class LevelsUI : MonoBehaviour
     private void __clickItem(EventContext context)
     {
         GComponent button = (GComponent) context.data;
-        bool lockS = button.asCom.GetChild("img_lock").asImage.visible;
-
-        if (lockS==true)
+        if (button.GetChild("img_lock").asImage.visible)
         {
             return;
         }

@@ -37,11 +37,11 @@ public class MainUI_FallBall : MonoBehaviour
     {
         _Instance = this;
         DontDestroyOnLoad(this.gameObject);
-        int score = PlayerPrefs.GetInt("WinTime");
-        Debug.Log("menuUI" + score);
+        int winTime = PlayerPrefs.GetInt("WinTime");
+        Debug.Log("menuUI" + winTime);
         // WinTime is the highest unlocked level and must start at 1; the play button loads scene
         // "Level" + WinTime.
-        if (score <= 0)
+        if (winTime <= 0)
         {
             PlayerPrefs.SetInt("WinTime",1);
         }
@@ -137,11 +137,11 @@ public class MainUI_FallBall : MonoBehaviour
     public void isShowSkinHongDian()
     {
         
-        int temp = PlayerPrefs.GetInt("nextSkinDiamond", 1000);
+        int nextSkinDiamond = PlayerPrefs.GetInt("nextSkinDiamond", 1000);
 
-        int num = PlayerPrefs.GetInt("diamondNum");
-        Debug.Log("nextSkinDiamond" + temp);
-        if (num>= temp)
+        int diamondNum = PlayerPrefs.GetInt("diamondNum");
+        Debug.Log("nextSkinDiamond" + nextSkinDiamond);
+        if (diamondNum>= nextSkinDiamond)
         {
             hongDianImg.visible = true;
         }

@@ -22,7 +22,7 @@ public class SkinUI_FallBall : MonoBehaviour
 
     private GTextField Tex_nextlev;
 
-    private GTextField tex_diamondNumm;
+    private GTextField tex_diamondNum;
 
     /// <summary>
     /// Must not exceed the length of ItemIndex (4) or the number of "tb_" names that onItemClick
@@ -54,7 +54,7 @@ public class SkinUI_FallBall : MonoBehaviour
         skinTipUI = mainCom.GetChild("skinTipUI").asCom;
         notEnoughTip = mainCom.GetChild("NotEnoughTip").asCom;
         btn_unLock = skinTipUI.GetChild("btn_unLock").asCom;
-        tex_diamondNumm = skinTipUI.GetChild("tex_diamondNum").asTextField;
+        tex_diamondNum = skinTipUI.GetChild("tex_diamondNum").asTextField;
         btn_close = skinTipUI.GetChild("btn_close").asCom;
         btn_close1 = notEnoughTip.GetChild("btn_close").asCom;
 
@@ -98,34 +98,34 @@ public class SkinUI_FallBall : MonoBehaviour
            
         }
 
-        (list.GetChildAt(index) as GComponent).visible = true;
+        list.GetChildAt(index).visible = true;
         
-        int diamodNum = PlayerPrefs.GetInt("diamondNum");
+        int diamondNum = PlayerPrefs.GetInt("diamondNum");
         // int.Parse throws if the text is not a number. onItemRender only writes prices for index
         // 1 and above, so item 0 keeps the text from the package.
-        int tex_diamondNum = int.Parse(list.GetChildAt(index).asCom.GetChild("tex_diamondNum").text);
+        int price = int.Parse(list.GetChildAt(index).asCom.GetChild("tex_diamondNum").text);
         // An owned skin is selected straight away and the check mark moves to it.
-        if ((list.GetChildAt(index).asCom.GetChild("tex_hadIt") as GTextField).visible)
+        if (list.GetChildAt(index).asCom.GetChild("tex_hadIt").visible)
         {
             GameManager.itemClick = index;
             hideAllimgGou();
-            (list.GetChildAt(index).asCom.GetChild("img_gou") as GImage).visible = true;
+            list.GetChildAt(index).asCom.GetChild("img_gou").visible = true;
 
         }
         
         // The skin is affordable and not owned, so the unlock tip opens. Set replaces the previous
         // handler, so only the last skin clicked can be charged.
-        if (tex_diamondNum<= diamodNum && !(list.GetChildAt(index).asCom.GetChild("tex_hadIt") as GTextField).visible)
+        if (price<= diamondNum && !list.GetChildAt(index).asCom.GetChild("tex_hadIt").visible)
         {
             
             controller.selectedIndex = 1;
-            tex_diamondNumm.text = $"{tex_diamondNum}";
-            btn_unLock.onClick.Set(()=> btn_unLockOnClick(index,tex_diamondNum));
+            tex_diamondNum.text = $"{price}";
+            btn_unLock.onClick.Set(()=> btn_unLockOnClick(index,price));
         }
 
         // This test uses ItemIndex, not the tex_hadIt flag, to decide whether to show the
         // not-enough tip (page 2).
-        if (tex_diamondNum > diamodNum&&ItemIndex[index]==0)
+        if (price > diamondNum&&ItemIndex[index]==0)
         {
             controller.selectedIndex = 2;
         }
@@ -143,23 +143,21 @@ public class SkinUI_FallBall : MonoBehaviour
 
     }
 
-    private void btn_unLockOnClick(int index, int tex_diamondNum)
+    private void btn_unLockOnClick(int index, int price)
     {
         controller.selectedIndex = 0;
        
 
         // The balance is not checked again here; this relies on the check made in onItemClick
         // before the tip opened.
-        int diamodNum = PlayerPrefs.GetInt("diamondNum")-tex_diamondNum;
-
-        PlayerPrefs.SetInt("diamondNum", diamodNum);
+        PlayerPrefs.SetInt("diamondNum", PlayerPrefs.GetInt("diamondNum")-price);
         GameUI._Instance.showDiamondNum();
         ItemIndex[index] = 1;
         // Saving ownership lets onItemRender restore the owned state on the next render.
         PlayerPrefs.SetInt("itemIndex" + index, 1);
 
         savenextSkinDiamond(index);
-        hasIt(list.GetChildAt(index).asCom);
+        hasIt(list.GetChildAt(index));
         GameManager.itemClick = index;
         hideAllimgGou();
         showChoosed();
@@ -230,7 +228,7 @@ public class SkinUI_FallBall : MonoBehaviour
            
 
 
-            (list.GetChildAt(i).asCom.GetChild("img_gou") as GImage).visible = false;
+            list.GetChildAt(i).asCom.GetChild("img_gou").visible = false;
 
         }
 
@@ -241,7 +239,7 @@ public class SkinUI_FallBall : MonoBehaviour
     /// </summary>
     public void showChoosed()
     {
-        (list.GetChildAt(GameManager.itemClick).asCom.GetChild("img_gou") as GImage).visible=true;
+        list.GetChildAt(GameManager.itemClick).asCom.GetChild("img_gou").visible=true;
     }
     /// <summary>
     /// This also hides the check mark, so callers re-show it afterwards when needed.
@@ -250,12 +248,12 @@ public class SkinUI_FallBall : MonoBehaviour
     {
 
 
-            (child.asCom.GetChild("img_gou") as GImage).visible = false;
-            (child.asCom.GetChild("tex_hadIt") as GTextField).visible = true;
-            (child.asCom.GetChild("img_baiKuang") as GImage).visible = true;
-            (child.asCom.GetChild("tex_diamondNum") as GTextField).visible = false;
-            (child.asCom.GetChild("img_diamond") as GImage).visible = false;
-            (child.asCom.GetChild("img_heiKuang") as GImage).visible = false;
+            child.asCom.GetChild("img_gou").visible = false;
+            child.asCom.GetChild("tex_hadIt").visible = true;
+            child.asCom.GetChild("img_baiKuang").visible = true;
+            child.asCom.GetChild("tex_diamondNum").visible = false;
+            child.asCom.GetChild("img_diamond").visible = false;
+            child.asCom.GetChild("img_heiKuang").visible = false;
            
         
     }
@@ -264,12 +262,12 @@ public class SkinUI_FallBall : MonoBehaviour
     {
 
        
-            (child.asCom.GetChild("img_gou") as GImage).visible = false;
-            (child.asCom.GetChild("tex_hadIt") as GTextField).visible = false;
-            (child.asCom.GetChild("img_baiKuang") as GImage).visible = false;
-            (child.asCom.GetChild("tex_diamondNum") as GTextField).visible = true;
-            (child.asCom.GetChild("img_diamond") as GImage).visible = true;
-            (child.asCom.GetChild("img_heiKuang") as GImage).visible = true;
+            child.asCom.GetChild("img_gou").visible = false;
+            child.asCom.GetChild("tex_hadIt").visible = false;
+            child.asCom.GetChild("img_baiKuang").visible = false;
+            child.asCom.GetChild("tex_diamondNum").visible = true;
+            child.asCom.GetChild("img_diamond").visible = true;
+            child.asCom.GetChild("img_heiKuang").visible = true;
         
    
     }

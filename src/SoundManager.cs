@@ -54,13 +54,13 @@ public class SoundManager : MonoBehaviour
     {
         // Names must match exactly; an unknown name makes Find return null and the next line
         // throws.
-        Sound _s = Array.Find(sounds, Sound => Sound.name == name);
+        Sound _s = Array.Find(sounds, sound => sound.name == name);
         _s.source.Play();
     }
 
     public void stop(string name)
     {
-        Sound _s = Array.Find(sounds, Sound => Sound.name == name);
+        Sound _s = Array.Find(sounds, sound => sound.name == name);
         _s.source.Stop();
     }
 

@@ -80,8 +80,8 @@ public class Treasure : MonoBehaviour
             GameUI._Instance.showDiamondNum();
         }
 
-        // Upper bound is exclusive if GetRandomInt follows Random.Range, so ran < 4 gives the
-        // free-card screen about 40% of the time, and only when a video is cached.
+        // GetRandomInt includes both ends, so ran < 4 gives the free-card screen 4 times in 11,
+        // and only when a video is cached.
         int ran = DW.MathUtil.GetRandomInt(0, 10);
         if (ran < 4 && GameManager.isCdReadey)
         {

@@ -131,13 +131,13 @@ public class WinUI : MonoBehaviour
             GameManager.winTotaldiamondNum = diamondNum;
             Tex_diamondNum.text = diamondNum.ToString();
 
-            var diamondWatchVDNum = btn_watchVideo.GetChild("Text_rewardNum").asTextField;
+            var tex_rewardNum = btn_watchVideo.GetChild("Text_rewardNum").asTextField;
             // The index is advanced, then wrapped, so each win shows the next entry of rewardNums
             // in turn.
             GameManager.rewardNumIndex++;
             GameManager.rewardNumIndex %= GameManager.rewardNums.Length;
             GameManager.diamondWatchVDNum = GameManager.rewardNums[GameManager.rewardNumIndex];
-            diamondWatchVDNum.text = GameManager.diamondWatchVDNum.ToString();
+            tex_rewardNum.text = GameManager.diamondWatchVDNum.ToString();
         }
 
         if (GameManager.winStateNum == 1)

@@ -22,7 +22,7 @@ public class rebirthUI : MonoBehaviour
 
     private Transition tran;
 
-    int num;
+    int frameCount;
 
     public static bool runFlag;
 
@@ -65,8 +65,8 @@ public class rebirthUI : MonoBehaviour
         if (!runFlag)
             return;
         // Counts frames, so one tick takes 60 frames, which is one second only at 60 fps.
-        num++;
-        if (num % 60 == 0)
+        frameCount++;
+        if (frameCount % 60 == 0)
         {
             countDown--;
             SoundManager._soundManager.play("Revive");
@@ -117,7 +117,7 @@ public class rebirthUI : MonoBehaviour
 
         FailUI_FallBall._Instance.show();
         countDown = 10;
-        num = 0;
+        frameCount = 0;
         runFlag = false;
     }
 
@@ -134,7 +134,7 @@ public class rebirthUI : MonoBehaviour
         SoundManager._soundManager.stop("BG");
         hide();
         countDown = 10;
-        num = 0;
+        frameCount = 0;
         runFlag = false;
     }
 }
