@@ -122,14 +122,14 @@ public static class Scenes
             RotateScript rotate = ring.AddComponent<RotateScript>();
             rotate.Type = RoataionType.JustRotation;
             rotate.Speed = new Vector3(0, RingSpeed, 0);
-            MeshRenderer rings = ring.AddComponent<MeshRenderer>();
-            rings.materials = new[] { Blank(), Blank(), Blank() };
+            MeshRenderer ringRenderer = ring.AddComponent<MeshRenderer>();
+            ringRenderer.materials = new[] { Blank(), Blank(), Blank() };
             GameObject stop = Make("Stop", ring.transform, 0, 1, -1.5f);
             stop.transform.localScale = new Vector3(1, 1, 0.3f);
             stop.AddComponent<BoxCollider>();
             ls.Towers[t] = tower;
             ls.RotatingRings[t] = ring;
-            ls.ringMaterials[t] = rings;
+            ls.ringMaterials[t] = ringRenderer;
         }
         ls.Positions = new[] { Make("P1", positions.transform, 5, 0, -2).transform, Make("P2", positions.transform, 5, 0, 0).transform };
         ls.playerControl = pc;

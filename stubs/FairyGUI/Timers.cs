@@ -33,7 +33,7 @@ namespace FairyGUI
                 {
                     _inst = new Timers();
                     // The stage object is what ticks the timers.
-                    GRoot stage = GRoot.inst;
+                    _ = GRoot.inst;
                 }
                 return _inst;
             }

@@ -252,14 +252,14 @@ namespace UnityEngine
             Send(b, "OnDisable");
         }
 
-        internal static void ActiveChanged(GameObject g, bool was)
+        internal static void ActiveChanged(GameObject g, bool wasActive)
         {
-            if (was == g.activeInHierarchy || !InScene(g)) return;
+            if (wasActive == g.activeInHierarchy || !InScene(g)) return;
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             Collect(g.transform, list);
             foreach (MonoBehaviour b in list)
             {
-                if (was) Sleep(b);
+                if (wasActive) Sleep(b);
                 else if (b.go.activeInHierarchy) Wake(b);
             }
         }
@@ -451,8 +451,8 @@ namespace UnityEngine
 
         private static GameObject Copy(GameObject s, Transform parent, Dictionary<Object, Object> map)
         {
-            Type tt = s.transform.GetType();
-            GameObject d = new GameObject(s.name, tt == typeof(Transform) ? Type.EmptyTypes : new[] { tt });
+            Type transformType = s.transform.GetType();
+            GameObject d = new GameObject(s.name, transformType == typeof(Transform) ? Type.EmptyTypes : new[] { transformType });
             d.active = s.active;
             Transform st = s.transform, dt = d.transform;
             dt.localPosition = st.localPosition;
@@ -600,9 +600,9 @@ namespace UnityEngine
             try { SceneManager.RaiseLoaded(new Scene(scene), mode); }
             catch (Exception e) { Report(e); }
             finally { loading = null; suspended = false; }
-            MonoBehaviour[] woken = held.ToArray();
+            MonoBehaviour[] toWake = held.ToArray();
             held.Clear();
-            foreach (MonoBehaviour b in woken)
+            foreach (MonoBehaviour b in toWake)
                 if (!b.destroyed && b.go.activeInHierarchy && InScene(b.go)) Wake(b);
         }
     }

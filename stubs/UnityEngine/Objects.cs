@@ -88,9 +88,9 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (active == value) return;
-            bool was = activeInHierarchy;
+            bool wasActive = activeInHierarchy;
             active = value;
-            Engine.ActiveChanged(this, was);
+            Engine.ActiveChanged(this, wasActive);
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -48,7 +48,7 @@ namespace UnityEngine
         {
             for (Transform t = p; t != null; t = t.parentT)
                 if (t == this) return;
-            bool was = go.activeInHierarchy;
+            bool wasActive = go.activeInHierarchy;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             if (parentT != null)
@@ -66,7 +66,7 @@ namespace UnityEngine
                 rotation = rot;
                 localScale = p == null ? scale : Divide(scale, p.lossyScale);
             }
-            Engine.ActiveChanged(go, was);
+            Engine.ActiveChanged(go, wasActive);
         }
 
         // A child by name, or a descendant by a path of names "a/b".
