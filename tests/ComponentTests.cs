@@ -42,7 +42,7 @@ public class ComponentTests : Harness
     static Material Mat(string shader) => new Material(Shader.Find(shader));
 
     [Fact]
-    public void Job30_ApplyMaterialAlternatesTurnsAndScalesAllButTheFirstChild()
+    public void ApplyMaterialAlternatesTurnsAndScalesAllButTheFirstChild()
     {
         GameObject rings = Off("Rings");
         var renderers = new MeshRenderer[4];
@@ -69,7 +69,7 @@ public class ComponentTests : Harness
     [Theory]
     [InlineData(768, 1024, 75f)]
     [InlineData(640, 1136, 100f)]
-    public void Job30_AutoPosYByScreenRatioLowersOnlyOnWiderScreens(int width, int height, float y)
+    public void AutoPosYByScreenRatioLowersOnlyOnWiderScreens(int width, int height, float y)
     {
         EngineHost.SetScreenSize(width, height);
         GameObject go = Off("Title");
@@ -83,7 +83,7 @@ public class ComponentTests : Harness
     [InlineData(768, 1024, false, 2f, 0.75f)]
     [InlineData(768, 1024, true, 0.75f, 0.75f)]
     [InlineData(640, 1136, true, 2f, 3f)]
-    public void Job30_AutoScaleYByScreenSetsTheScaleOnWiderScreens(int width, int height, bool forceX, float x, float y)
+    public void AutoScaleYByScreenSetsTheScaleOnWiderScreens(int width, int height, bool forceX, float x, float y)
     {
         EngineHost.SetScreenSize(width, height);
         GameObject go = Off("Background");
@@ -94,7 +94,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_AutoScrollScrollsItsSpeedEachSecond()
+    public void AutoScrollScrollsItsSpeedEachSecond()
     {
         GameObject view = new GameObject("ScrollView");
         GameObject item = Child("Item", view);
@@ -106,7 +106,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_ControllPumpShowsAndHidesThePump()
+    public void ControllPumpShowsAndHidesThePump()
     {
         GameObject pump = Off("Pump");
         TweenPosition tween = pump.AddComponent<TweenPosition>();
@@ -123,7 +123,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_DoOnMainThreadRunsOtherThreadsTasksInItsUpdate()
+    public void DoOnMainThreadRunsOtherThreadsTasksInItsUpdate()
     {
         GameObject go = Off("MainThread");
         go.AddComponent<DoOnMainThread>();
@@ -144,7 +144,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_FPSToolShowsTheFrameRateOnceAcrossScenes()
+    public void FPSToolShowsTheFrameRateOnceAcrossScenes()
     {
         GameObject first = Off("FPS");
         first.AddComponent<FPSTool>();
@@ -165,7 +165,7 @@ public class ComponentTests : Harness
     [InlineData(true, 0, "0,0 0|0,10 0|5,10 255|0,0 0|5,10 255|5,0 255|5,10 255|10,10 0|10,0 0|5,10 255|10,0 0|5,0 255")]
     [InlineData(false, 0, "0,0 0|0,10 255|10,10 255|10,10 255|10,0 0|0,0 0")]
     [InlineData(false, 1, "0,0 0|0,10 0|10,10 255|10,10 255|10,0 255|0,0 0")]
-    public void Job30_GradientIamgeColoursTheQuad(bool isMid, int direction, string stream)
+    public void GradientIamgeColoursTheQuad(bool isMid, int direction, string stream)
     {
         GameObject go = Off("Image");
         go.AddComponent<Image>();
@@ -185,7 +185,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_LoadingImagesBarShowsItsShareOfImages()
+    public void LoadingImagesBarShowsItsShareOfImages()
     {
         GameObject bar = Off("LoadingBar");
         var images = new List<UISprite>();
@@ -205,7 +205,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_MainMenuOpensTheLevelsAndLoadsTheChosenOne()
+    public void MainMenuOpensTheLevelsAndLoadsTheChosenOne()
     {
         new GameObject("EventSystem").AddComponent<EventSystem>();
         GameObject canvas = Off("Canvas");
@@ -248,7 +248,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_TakeScreenShotSavesNumberedPicturesOnItsKey()
+    public void TakeScreenShotSavesNumberedPicturesOnItsKey()
     {
         string folder = Directory.CreateTempSubdirectory().FullName, before = Directory.GetCurrentDirectory();
         try
@@ -274,7 +274,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_TrignometricRotationSwingsAboutTheStartAngle()
+    public void TrignometricRotationSwingsAboutTheStartAngle()
     {
         GameObject go = Off("Swing");
         go.transform.localEulerAngles = new Vector3(0, 30, 0);
@@ -287,7 +287,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_TreasureEffectGrowsRisesFadesAndGoes()
+    public void TreasureEffectGrowsRisesFadesAndGoes()
     {
         GameObject box = EngineHost.NewPrefab("RedYelloBox");
         GameObject mesh = EngineHost.NewPrefab("Mesh");
@@ -304,7 +304,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_StopDestroyLeavesTheRingGrowsAndGoes()
+    public void StopDestroyLeavesTheRingGrowsAndGoes()
     {
         GameObject ring = new GameObject("Ring");
         ring.transform.position = new Vector3(0, 0, 6);
@@ -320,7 +320,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_ObstacleDestroyLeavesTheTowerFadesAndGoes()
+    public void ObstacleDestroyLeavesTheTowerFadesAndGoes()
     {
         GameObject manager = Off("GameManager");
         manager.AddComponent<GameManager>().TochangeShader = Shader.Find("Transparent");
@@ -344,7 +344,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_TestingRigidbodyCSTurnsSphere1ThenMovesItOverAndOver()
+    public void TestingRigidbodyCSTurnsSphere1ThenMovesItOverAndOver()
     {
         GameObject ball = new GameObject("Sphere1");
         GameObject go = Off("Test");
@@ -360,7 +360,7 @@ public class ComponentTests : Harness
     }
 
     [Fact]
-    public void Job30_PlayGameRaisesTheStageCameraWhenThereIsOne()
+    public void PlayGameRaisesTheStageCameraWhenThereIsOne()
     {
         GameObject early = Off("PlayGame");
         early.AddComponent<PlayGame>();

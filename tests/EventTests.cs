@@ -4,7 +4,7 @@ using Xunit;
 public class EventTests : Harness
 {
     [Fact]
-    public void Job29_EventsReachEveryListenerUntilRemoved()
+    public void EventsReachEveryListenerUntilRemoved()
     {
         var got = new List<string>();
         Event_CallBack first = data => got.Add("first " + data);

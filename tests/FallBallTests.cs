@@ -54,7 +54,7 @@ public class FallBallTests : Harness
     static bool BGPlaying => SoundManager._soundManager.sounds[0].source.isPlaying;
 
     [Fact]
-    public void Job08_MenuStartsAtLevelOnePlaysAndGoesBackToTheHub()
+    public void MenuStartsAtLevelOnePlaysAndGoesBackToTheHub()
     {
         Menu();
         Assert.Equal("Menu", Scene);
@@ -102,7 +102,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job09_LevelsListUnlocksUpToWinTimeAndLoadsAnUnlockedLevel()
+    public void LevelsListUnlocksUpToWinTimeAndLoadsAnUnlockedLevel()
     {
         PlayerPrefs.SetInt("WinTime", 3);
         Menu();
@@ -128,7 +128,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job10_LevelRisesFiresScoresWalksAndCountsTheTreasure()
+    public void LevelRisesFiresScoresWalksAndCountsTheTreasure()
     {
         LevelScript level = Play();
         Transform first = level.Towers[0].transform;
@@ -160,7 +160,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job11_WinRaisesWinTimeRewardsAndGoesToTheNextLevelOrHome()
+    public void WinRaisesWinTimeRewardsAndGoesToTheNextLevelOrHome()
     {
         AndroidHost.AdsReady = false;
         Play();
@@ -194,7 +194,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job12_StopHitOffersReviveThenCountsDownToTheFailScreen()
+    public void StopHitOffersReviveThenCountsDownToTheFailScreen()
     {
         Play();
         HitStop();
@@ -226,7 +226,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job13_ReviveResumesOnceThenTheNextStopFails()
+    public void ReviveResumesOnceThenTheNextStopFails()
     {
         Play();
         HitStop();
@@ -266,7 +266,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job14_SuperBulletChargesBurstsAndBreaksStop()
+    public void SuperBulletChargesBurstsAndBreaksStop()
     {
         PlayerPrefs.SetInt("superBulletNumber", 2);
         LevelScript level = Play();
@@ -289,7 +289,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job15_SlowdownSlowsTheRingsForFiveSeconds()
+    public void SlowdownSlowsTheRingsForFiveSeconds()
     {
         PlayerPrefs.SetInt("coolDownNumb", 1);
         LevelScript level = Play();
@@ -357,7 +357,7 @@ public class FallBallTests : Harness
     [InlineData(12, "coolDownNumb")]
     [InlineData(13, "superBulletNumber")]
     [InlineData(14, "coolDownNumb")]
-    public void Job16_EachWatchedVideoGivesItsRewardOnce(int cdType, string reward)
+    public void EachWatchedVideoGivesItsRewardOnce(int cdType, string reward)
     {
         Play();
         GObject button = RewardButton(cdType);
@@ -399,7 +399,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job17_GiftPopupGivesEachGift()
+    public void GiftPopupGivesEachGift()
     {
         Play();
         GetGiftUI gift = GetGiftUI._Instance;
@@ -439,7 +439,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job18_FreeCardGivesAGiftForAVideoThenTheWinScreen()
+    public void FreeCardGivesAGiftForAVideoThenTheWinScreen()
     {
         Play();
         GameManager.freeCardUIran = 2;
@@ -489,7 +489,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job19_SkinShopSellsAtItsPricesAndSaysWhenDiamondsAreShort()
+    public void SkinShopSellsAtItsPricesAndSaysWhenDiamondsAreShort()
     {
         PlayerPrefs.SetInt("diamondNum", 1200);
         Menu();
@@ -530,7 +530,7 @@ public class FallBallTests : Harness
     }
 
     [Fact]
-    public void Job20_EscapePausesTheLevelUntilContinueAndExitAsksTheHost()
+    public void EscapePausesTheLevelUntilContinueAndExitAsksTheHost()
     {
         Play();
         At(3.2f);

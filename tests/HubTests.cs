@@ -52,7 +52,7 @@ public class HubTests : Harness
     static int Index(string path) => EngineHost.BuildList.IndexOf(path);
 
     [Fact]
-    public void Job01_StartShowsTheGameList()
+    public void StartShowsTheGameList()
     {
         PlayerPrefs.SetInt("SceneIndex", 1);
         StartHub("1,2,3,4,5,7,8");
@@ -87,7 +87,7 @@ public class HubTests : Harness
     }
 
     [Fact]
-    public void Job02_OpeningAGameLoadsItsScene()
+    public void OpeningAGameLoadsItsScene()
     {
         StartHub();
         GComponent hub = Hub().mainView;
@@ -126,7 +126,7 @@ public class HubTests : Harness
     }
 
     [Fact]
-    public void Job03_RemoteConfigIsSavedAndUsedNextStart()
+    public void RemoteConfigIsSavedAndUsedNextStart()
     {
         var got = new List<string>();
         EngineHost.WebHosts["https://api.pushservice.example/"] = Serve("{\"gameConfig\":{\"config\":\"2,5\"}}", got);
@@ -143,7 +143,7 @@ public class HubTests : Harness
     [InlineData(null)]
     public void RemoteConfigWithoutAConfigOrAnswerChangesNothing(string reply)
     {
-        EngineHost.WebHosts["https://api.pushservice.example/"] = reply == null ? "http://127.0.0.1:9/" : Serve(reply, new List<string>());
+        EngineHost.WebHosts["https://api.pushservice.example/"] = reply == null ? FreeUrl() : Serve(reply, new List<string>());
         AndroidHost.ObjId = "7";
         StartHub();
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 6, 7 }, Pages(UI("list").asCom));
@@ -152,7 +152,7 @@ public class HubTests : Harness
     }
 
     [Fact]
-    public void Job04_PayOrdersAndSuccessHidesThePayButton()
+    public void PayOrdersAndSuccessHidesThePayButton()
     {
         StartHub();
         Assert.Null(Program.Find("n30") ?? Program.Find("n33"));
@@ -187,7 +187,7 @@ public class HubTests : Harness
     }
 
     [Fact]
-    public void Job05_PushIconsShowDistinctUrlsAndReportClicks()
+    public void PushIconsShowDistinctUrlsAndReportClicks()
     {
         AndroidHost.IconUrls = new List<string> { "a", "b", "c", "d", "e" };
         StartHub();
@@ -239,7 +239,7 @@ public class HubTests : Harness
     }
 
     [Fact]
-    public void Job06_BackKeyOpensOneExitPopupAndTheExitAd()
+    public void BackKeyOpensOneExitPopupAndTheExitAd()
     {
         StartHub();
         StartHub();
@@ -272,7 +272,7 @@ public class HubTests : Harness
     }
 
     [Fact]
-    public void Job07_ExitPopupsExitGoHomeOrContinue()
+    public void ExitPopupsExitGoHomeOrContinue()
     {
         StartHub();
         EngineHost.PressKey(KeyCode.Escape);

@@ -29,7 +29,7 @@ public class OtherTests : Harness
     }
 
     [Fact]
-    public void Job21_HitBallAdEventsDriveItsPanels()
+    public void HitBallAdEventsDriveItsPanels()
     {
         StartHub("5");
         Seconds(1);
@@ -77,7 +77,7 @@ public class OtherTests : Harness
     }
 
     [Fact]
-    public void Job22_ReturnHomeLeavesTheGameOnceForTheHub()
+    public void ReturnHomeLeavesTheGameOnceForTheHub()
     {
         StartHub();
         Click("list/5");
@@ -106,7 +106,7 @@ public class OtherTests : Harness
     [Theory]
     [InlineData("x", "钻石不足", 0)]
     [InlineData("", "", 1)]
-    public void Job23_TipShowsAndClosesAfterASecond(string text, string shown, int ads)
+    public void TipShowsAndClosesAfterASecond(string text, string shown, int ads)
     {
         StartHub();
         new TipMusic(text);
@@ -120,7 +120,7 @@ public class OtherTests : Harness
     }
 
     [Fact]
-    public void Job24_DemoTextReplaysThePianoGame()
+    public void DemoTextReplaysThePianoGame()
     {
         new DemoText();
         Frames(2);
@@ -147,7 +147,7 @@ public class OtherTests : Harness
     [InlineData(ProjectConstants.Scenes.IAP, true, "IAP Additive")]
     [InlineData(ProjectConstants.Scenes.LivesPopup, false, null)]
     [InlineData(ProjectConstants.Scenes.MainGame, true, null)]
-    public void Job25_PopupButtonOpensItsPopupWhenAVideoIsReady(ProjectConstants.Scenes scene, bool ready, string opened)
+    public void PopupButtonOpensItsPopupWhenAVideoIsReady(ProjectConstants.Scenes scene, bool ready, string opened)
     {
         StartHub();
         new GameObject("ADManager").AddComponent<ADManager>();
@@ -163,7 +163,7 @@ public class OtherTests : Harness
     }
 
     [Fact]
-    public void Job26_GlobalAjaxPostsTheFormAndReadsTheReply()
+    public void GlobalAjaxPostsTheFormAndReadsTheReply()
     {
         GlobalAjax ajax = new GameObject("Ajax").AddComponent<GlobalAjax>();
         new GameObject("Ajax2").AddComponent<GlobalAjax>();
@@ -201,7 +201,7 @@ public class OtherTests : Harness
     }
 
     [Fact]
-    public void Job27_XmlReaderReadsEveryTableRowAndSkipsOtherTags()
+    public void XmlReaderReadsEveryTableRowAndSkipsOtherTags()
     {
         EngineHost.ResourcesFolder = Directory.CreateTempSubdirectory().FullName;
         Directory.CreateDirectory(Path.Combine(EngineHost.ResourcesFolder, "Data"));
@@ -232,7 +232,7 @@ public class OtherTests : Harness
         File.WriteAllText(Path.Combine(EngineHost.ResourcesFolder, "Data", name + ".xml"), "<root><table " + row(1) + "/><note " + row(9) + "/><table " + row(2) + "/></root>");
 
     [Fact]
-    public void Job28_SoundManagerPlaysByNameAndStaysOne()
+    public void SoundManagerPlaysByNameAndStaysOne()
     {
         Load(Index(Scenes.FallBallMenu));
         SoundManager sound = SoundManager._soundManager;
