@@ -9,7 +9,7 @@ public static class Scenes
     public const string Hub = "Game/MainScene/MainScene";
     public const string Level = "Game/FallBall/Game/Scenes/Level";
     public const string FallBallMenu = "Game/FallBall/Game/Scenes/Menu";
-    // Other games' scenes as the code loads them: their code is not in this commit, so they load empty.
+    // Other games' scenes as the code loads them: their code is not in this project, so they load empty.
     public static readonly string[] Others = {
         "Game/SaveBall/Scenes/StartScene", "Game/JumpBall/Scenes/MainScene", "Game/RollBall/_SnowBallio/Scenes/Main",
         "Game/HitBall/Scenes/MainScene", "Game/PianoGame/Scenes/ScenesManager", "Game/HoleBall/Scenes/Start",

@@ -77,7 +77,7 @@ public class ADManager : MonoBehaviour
         string[] paramArray = param.Split('#');
         int adCache = int.Parse(paramArray[0]);
         string adName = paramArray[1];
-        Debug.Log("SDKManager:id=" + adCache + "  name=" + adName);
+        Debug.Log("ADManager:id=" + adCache + "  name=" + adName);
         EventManager.GetInstance.DispatchEvent(adName + (adCache == 1 ? "_video_success" : "_video_fail"));
     }
     //---------------------------------------------------插屏广告-------------------------------------------------------------------------------
@@ -94,7 +94,7 @@ public class ADManager : MonoBehaviour
             IOSManager.OpenAd(adName);
         }
 
-        Debug.Log("SDKManager:OpenAd->adName is " + adName);
+        Debug.Log("ADManager:OpenAd->adName is " + adName);
     }
 
     public void CloseAd(string adName)//关闭插屏广告
@@ -107,7 +107,7 @@ public class ADManager : MonoBehaviour
         {
             IOSManager.CloseAd(adName);
         }
-        Debug.Log("SDKManager:CloseAd->adName is " + adName);
+        Debug.Log("ADManager:CloseAd->adName is " + adName);
     }
 
     /// <summary>
@@ -123,7 +123,7 @@ public class ADManager : MonoBehaviour
         {
             IOSManager.IsAdReady(adName);
         }
-        Debug.Log("SDKManager:IsAdReady->adName is " + adName);
+        Debug.Log("ADManager:IsAdReady->adName is " + adName);
     }
 
     #endregion

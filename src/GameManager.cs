@@ -29,13 +29,13 @@ public class GameManager : MonoBehaviour {
     //WinUI领取奖励标志
     public static int winStateNum=1;
 
-    //SDKManager 视屏记数
+    //ADManager 视屏记数
     public static int diamondWatchVDNum = 5;
 
     //WinUI  rewardDiamond总数
     public static int winTotaldiamondNum = 5;
 
-    //SDKManager rewardDiamond计数
+    //ADManager rewardDiamond计数
     public static int rewardNumIndex = 0;
 
     /// <summary>
