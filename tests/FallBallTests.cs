@@ -320,7 +320,7 @@ public class FallBallTests : Harness
         float before = ring.transform.localEulerAngles.y;
         Seconds(0.5f);
         Assert.InRange(ring.Speed.y, 20, 79);
-        Assert.Equal(ring.Speed.y * 0.5f, (ring.transform.localEulerAngles.y - before + 360) % 360, 0);
+        Assert.Equal(ring.Speed.y * 0.5f, (ring.transform.localEulerAngles.y - before + 360) % 360, 0.01);
     }
 
     [Fact]
