@@ -246,7 +246,7 @@ public class MainUI_FallBall : MonoBehaviour
     private void btn_pifuOnClick()
     {
         Debug.Log("btn_pifuOnClickbtn_pifuOnClick");
-        hideHome();
+        showHome();
 
         SkinUI_FallBall._Instance.show();
     }
@@ -266,7 +266,7 @@ public class MainUI_FallBall : MonoBehaviour
         GameManager._gameManager.GameStarted = true;
     }
 
-    private void hideHome()
+    private void showHome()
     {
         gComponent.visible = true;
     }
@@ -282,11 +282,11 @@ public class MainUI_FallBall : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             exitGameUI.show();
-            StartCoroutine(oAd());
+            StartCoroutine(openExitAd());
         }
     }
 
-    public IEnumerator oAd()
+    public IEnumerator openExitAd()
     {
         yield return new WaitForSeconds(1);
         ADManager.Instance.OpenAd("exit_game");

@@ -233,7 +233,7 @@ public class PlayerController : MonoBehaviour {
 
 	}
 
-    public void CreateBullet1()
+    public void CreateSuperBullet()
     {
             GameObject createdBullet = Instantiate(superBulletPrefab, ShootPosition.position, ShootPosition.rotation);
             // Super bullets fly at twice the normal speed.
@@ -297,7 +297,7 @@ public class PlayerController : MonoBehaviour {
             if (Time.time > nextCamMove)
             {
                 nextCamMove = Time.time + 0.1f;
-                CreateBullet1();
+                CreateSuperBullet();
                 // With few targets left the burst lasts 0.1 s per target, e.g. 1 target gives 0.1
                 // s.
                 if (GameManager._gameManager.CurrentObstaclestoDestroy < 1.1f)
