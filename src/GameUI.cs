@@ -93,7 +93,7 @@ public class GameUI : MonoBehaviour
         img_CDhongdian = cd.GetChild("img_CDhongdian").asImage;
         //显示1个技能id 现在前已经没有了 所以变量名不副实了
         tex_superBulletNum = cd.GetChild("tex_superBulletNum").asTextField;
-        // The return value is discarded; the call only asks the ad layer about the "dj_mfzs" slot.
+        // The answer comes back later as a "dj_mfzs" ready event, not as a return value.
         ADManager.Instance.IsAdReady("dj_mfzs");
 
         coolDownCom = mainCom.GetChild("cooldown").asCom;
